@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using System.IO;
+
+namespace vLocFormsCpp
+{
+    /// <summary>
+    /// Writes a point shapefile, with a .dbf attribute table and a WGS 84 .prj sharing its base
+    /// name.
+    /// </summary>
+    class DatalogShpFormatter : DatalogFormatter
+    {
+        unsafe protected SHPInfo* hSHP;
+        unsafe protected DBFInfo* hDBF;
+
+        unsafe protected override void Open(string filename)
+        {
+            IntPtr p = new IntPtr();
+            // A dot at index 0 is not taken as an extension, so ".shp" keeps its whole name as the
+            // base.
+            int extIdx = filename.LastIndexOf('.');
+            string basename;
+            if (extIdx > 0)
+                basename = filename.Remove(extIdx);
+            else
+                basename = filename;
+
+            p = Marshal.StringToHGlobalAnsi(filename);
+            // The ANSI copy is freed right after the call, so the native side must not hold on to
+            // the pointer.
+            hSHP = Module1.SHPCreate((sbyte*)p.ToPointer(), 1);
+            Marshal.FreeHGlobal(p);
+            if (hSHP == null)
+                throw new Exception();
+
+            p = Marshal.StringToHGlobalAnsi(basename + ".dbf");
+            hDBF = Module1.DBFCreate((sbyte*)p.ToPointer());
+            Marshal.FreeHGlobal(p);
+            // The shape file is closed before throwing, so a failed DBF create does not leave the
+            // .shp handle open.
+            if (hDBF == null)
+            {
+                Module1.SHPClose(hSHP);
+                throw new Exception();
+            }
+
+            // Write WGS 84 projection file
+            StreamWriter prjWriter = new StreamWriter(basename + ".prj");
+            // Longitude and latitude are plain degrees on WGS 84, so the .prj tells GIS readers
+            // how to read them.
+            prjWriter.WriteLine("GEOGCS[\"WGS 84\",DATUM[\"WGS_1984\",SPHEROID[\"WGS 84\",6378137,298.257223563]],PRIMEM[\"Greenwich\",0],UNIT[\"degree\",0.0174532925199433]]");
+            prjWriter.Close();
+        }
+
+        unsafe protected override void Close()
+        {
+            Module1.SHPClose(hSHP);
+            Module1.DBFClose(hDBF);
+        }
+
+        /// <summary>
+        /// Turns a managed string into a temporary ANSI copy for the native call and frees it
+        /// afterwards.
+        /// </summary>
+        unsafe protected int DBFWriteStringAttribute(DBFInfo* hDBF, int iShape, int iField, string pstrFieldValue)
+        {
+            IntPtr p = Marshal.StringToHGlobalAnsi(pstrFieldValue);
+            int retVal = Module1.DBFWriteStringAttribute(hDBF, iShape, iField, (sbyte*)p.ToPointer());
+            Marshal.FreeHGlobal(p);
+            return retVal;
+        }
+    }
+}

@@ -1,0 +1,114 @@
+using System.Configuration;
+using System.Runtime.InteropServices;
+
+namespace vLocFormsCpp
+{
+    /// <summary>
+    /// User preferences stored through ApplicationSettingsBase. Changes persist only after Save is
+    /// called on this instance.
+    /// </summary>
+    public class Settings :  ApplicationSettingsBase
+    {
+        /// <summary>
+        /// A single shared instance, created once and handed out by Instance; the protected
+        /// constructor stops callers creating others.
+        /// </summary>
+        protected static Settings appSettings = new Settings();
+
+        protected Settings()
+        {
+        }
+
+        public static Settings Instance()
+        {
+            return appSettings;
+        }
+
+        [DefaultSettingValue("False")]
+        [UserScopedSetting]
+        public bool Form1AdvancedChecked
+        {
+            [return: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+            get
+            {
+                // The indexer key must match the property name exactly, or the settings lookup
+                // fails.
+                return (bool)this["Form1AdvancedChecked"];
+            }
+            [param: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+            set
+            {
+                this["Form1AdvancedChecked"] = value;
+            }
+        }
+
+        /// <summary>
+        /// Defaults to true, so uploads use UTC until the user chooses otherwise.
+        /// </summary>
+        [DefaultSettingValue("True")]
+        [UserScopedSetting]
+        public bool UploadUtcSelect
+        {
+            [return: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+            get
+            {
+                return (bool)this["UploadUtcSelect"];
+            }
+            [param: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+            set
+            {
+                this["UploadUtcSelect"] = value;
+            }
+        }
+
+        /// <summary>
+        /// The integer is a choice index; 0 selects the default format.
+        /// </summary>
+        [DefaultSettingValue("0")]
+        [UserScopedSetting]
+        public int UploadDateFormat
+        {
+            get
+            {
+                return (int)this["UploadDateFormat"];
+            }
+            set
+            {
+                this["UploadDateFormat"] = value;
+            }
+        }
+
+        /// <summary>
+        /// Defaults to true, so uploads use metres until the user chooses otherwise.
+        /// </summary>
+        [DefaultSettingValue("True")]
+        [UserScopedSetting]
+        public bool UploadMetresSelect
+        {
+            [return: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+            get
+            {
+                return (bool)this["UploadMetresSelect"];
+            }
+            [param: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+            set
+            {
+                this["UploadMetresSelect"] = value;
+            }
+        }
+
+        [DefaultSettingValue("")]
+        [UserScopedSetting]
+        public int DisplayLanguage
+        {
+            get
+            {
+                return (int)this["DisplayLanguage"];
+            }
+            set
+            {
+                this["DisplayLanguage"] = value;
+            }
+        }
+    }
+}
