@@ -390,6 +390,14 @@ namespace vLocFormsCpp {
         }
 
         /// <summary>
+        /// The text of string id for a language. Only the English table ships, so every language
+        /// reads it.
+        /// </summary>
+        public string GetStringText(int langId, int id) {
+            return StringTable.GetString(id);
+        }
+
+        /// <summary>
         /// Sets the langId field as well as returning it. Any index outside 0 to 24 gives 1033. The
         /// parameter hides the field of the same name, so the langIndex field is neither read nor
         /// changed here.

@@ -110,6 +110,10 @@ namespace vLocFormsCpp
         {
             return dValue;
         }
+        public static implicit operator double(LatLong latLong)
+        {
+            return latLong.op_Implicit();
+        }
         public double Value
         {
             get {
@@ -439,6 +443,21 @@ namespace vLocFormsCpp
             }
         }
 
+        public double MarkerSignal
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public virtual void Import(byte[] data, int offset)
+        {
+            throw new NotImplementedException();
+        }
+
+        public virtual void Export(byte[] data, int offset)
+        {
+            throw new NotImplementedException();
+        }
+
         protected DatalogData logData;
     }
     public struct VectorBarStatus
@@ -461,6 +480,10 @@ namespace vLocFormsCpp
         public int op_Implicit()
         {
             return value;
+        }
+        public static implicit operator int(VectorBarStatus status)
+        {
+            return status.op_Implicit();
         }
 
         public int Value
@@ -600,6 +623,10 @@ namespace vLocFormsCpp
         public List<DatalogRecord> op_Implicit()
         {
             return RecordList;
+        }
+        public static implicit operator List<DatalogRecord>(Datalog datalog)
+        {
+            return datalog.op_Implicit();
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace vLocFormsCpp
     {
         private System.ComponentModel.Container components;
 
-        public unsafe void* UsbHandle;
+        public nint UsbHandle;
 
         protected byte[] FlashImage;
         protected int ByteCount;
@@ -30,7 +30,7 @@ namespace vLocFormsCpp
             InitializeComponent();
 
             // -1 marks that no USB device is open yet.
-            UsbHandle = (void*)(-1);
+            UsbHandle = -1;
 
             WorkerReportsProgress = true;
 

@@ -33,6 +33,7 @@ namespace vLocFormsCpp
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
+			SetMuiUI();
 			DownloadController = new vLocFormsCpp.Downloader();
             DownloadController.RunWorkerCompleted += new RunWorkerCompletedEventHandler(DataCaptureComplete);
             DownloadController.ProgressChanged += new ProgressChangedEventHandler(DataCaptureProgress);

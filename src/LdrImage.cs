@@ -35,6 +35,11 @@ namespace vLocFormsCpp
                 MemoryImage[i] = 0xff;
         }
 
+        public void ReadFromStream(System.IO.StreamReader reader)
+        {
+            throw new System.NotImplementedException();
+        }
+
         /// <summary>
         /// Reads count hex digits from Record, starting at *pos, with the most significant digit
         /// first. *pos is advanced past them, so "1A" with count 2 gives 26.

@@ -52,6 +52,11 @@ namespace vLocFormsCpp
             return value;
         }
 
+        public static implicit operator LocatorType(Locator locator)
+        {
+            return locator.op_Implicit();
+        }
+
         /// <summary>
         /// Returns the assigned value, so the result can be chained like an assignment expression.
         /// </summary>
@@ -126,7 +131,7 @@ namespace vLocFormsCpp
                 LocatorType val = value;
                 // This range test relies on the declared order of LocatorType; a type inserted
                 // between these members changes the result.
-                return (val >= LocatorType.vLocPro && val <= LocatorType.VBox);
+                return (val >= LocatorType.vLocPro && val <= LocatorType.vLocVB);
             }
         }
 
@@ -136,7 +141,7 @@ namespace vLocFormsCpp
             get
             {
                 LocatorType val = value;
-                return (val >= LocatorType.vLocPro && val <= LocatorType.VBox);
+                return (val >= LocatorType.vLocPro && val <= LocatorType.vLocVB);
             }
         }
 
@@ -147,7 +152,7 @@ namespace vLocFormsCpp
             {
                 LocatorType val = value;
                 // Same range as IsConfigurable, but vLoc9800 is left out.
-                return (val >= LocatorType.vLocPro && val <= LocatorType.VBox) && val != LocatorType.vLoc9800;
+                return (val >= LocatorType.vLocPro && val <= LocatorType.vLocVB) && val != LocatorType.vLoc9800;
             }
         }
 
@@ -159,5 +164,23 @@ namespace vLocFormsCpp
         private static ushort[] UsbPid = { 
             4761, 288, 289, 290, 291, 292, 293, 294, 295, 296
         };
+
+        // String table ids of the Data Logs tab's texts.
+        public const int TEXT_STR1054 = 1054;
+        public const int TEXT_STR1087 = 1087;
+        public const int TEXT_STR1147 = 1147;
+        public const int TEXT_STR1148 = 1148;
+        public const int TEXT_STR1149 = 1149;
+        public const int TEXT_STR1150 = 1150;
+        public const int TEXT_STR1151 = 1151;
+        public const int TEXT_STR1152 = 1152;
+        public const int TEXT_STR1153 = 1153;
+        public const int TEXT_STR1154 = 1154;
+        public const int TEXT_STR1155 = 1155;
+        public const int TEXT_STR1156 = 1156;
+        public const int TEXT_STR1157 = 1157;
+        public const int TEXT_STR1158 = 1158;
+        public const int TEXT_STR1159 = 1159;
+        public const int TEXT_STR1160 = 1160;
     }
 }

@@ -12,7 +12,7 @@ namespace vLocFormsCpp {
 		};
 		public static string[][][] valueOptions = {
 			new string[][] {
-				new string[] {},
+				new string[] { "" },
 				new string[] { "", "Two Selector Switches", "One Selector Switch", "Pulsed Colors", "256 color", "No Shells" },
 				new string[] { "", "-4 (Name mtrack)", "-3 (Name mtruncate)", "-2 (Name pruncate)", "Occlude Info Window"},
 				new string[] { "", "PageUp", "PageDown" },
@@ -23,9 +23,11 @@ namespace vLocFormsCpp {
 				new string[] { "", "Cursor", "Color", "Attribute", "?", "mTrack Info", "Mouse Point", "Judget Info", "Level Numbers", "Visible Route", "Frame Id", "Play Buttons" },
 				new string[] { "", "IntTrack", "BlockProc", "PointProc", "TrackFilter" },
 				new string[] { "", "AutoReplay", "MouseView", "OpenRecent", "PlayMouse", "Step Tool", "Track Bounds"},
+				new string[] { "" },
+				new string[] { "" },
 			},
 			new string[][] {
-				new string[] {},
+				new string[] { "" },
 				new string[] { "", "双向像素滚轮开关", "单向无级滚轮开关", "弹球彩色", "256色系统", "修拆调色"},
 				new string[] { "", "-4(名称假轨)", "-3(名称截取)", "-2(坐标截取)", "地图出界不显示"},
 				new string[] { "", "地图前翻页", "地图后翻页" },
@@ -36,8 +38,22 @@ namespace vLocFormsCpp {
 				new string[] { "", "光标键盘", "彩色键盘", "彩色轨迹", "彩色变线", "标尺弹出", "坐标弹出", "查看评分", "级数字选择", "光滑走线", "分片号显示", "播放器控制" },
 				new string[] { "", "内码轨迹", "分块路线", "分片路线", "筛选路线" },
 				new string[] { "", "标准对战", "播放模式", "补刻回放", "补刻鼠标", "查分工具", "最多次击" },
+				new string[] { "" },
+				new string[] { "" },
 			}
 		};
+
+		/// <summary>
+		/// Gives each of the 25 display languages its table: English, but Chinese (langIndex 16)
+		/// has its own.
+		/// </summary>
+		static ProfileForm () {
+			string[][] english = valueOptions[0], chinese = valueOptions[1];
+			valueOptions = new string[25][][];
+			for ( int i = 0; i < valueOptions.Length; ++i )
+				valueOptions[i] = english;
+			valueOptions[16] = chinese;
+		}
 
 		ushort[] menuData;
 		ushort[] presetData;
@@ -59,7 +75,7 @@ namespace vLocFormsCpp {
 				// 17 words per array, indexed through DataOffset rather than by menu index.
 				menuData = new ushort[17];
 				presetData = new ushort[17];
-				menuExpanded = new bool[valueOptions.Length];
+				menuExpanded = new bool[valueOptions[0].Length];
 				ClearData( );
 
 				menuTable = locatorMenu[1];
@@ -457,9 +473,9 @@ namespace vLocFormsCpp {
 					menuTable = locatorMenu[0];
 				}
 				else {
-					// partial
+					// partial; a type with no menu of its own gets the full menu
 					int ver = (int)locator.Value - 2;
-					menuTable = locatorMenu[ver];
+					menuTable = ( ver >= 0 && ver < locatorMenu.Length ) ? locatorMenu[ver] : locatorMenu[0];
 				}
 				// Rows are rebuilt for the new menu set, then reloaded from the stored block so
 				// settings survive the switch.
@@ -485,6 +501,18 @@ namespace vLocFormsCpp {
 			AddEmptyRows( );
 			UnpackData( );
 		}
+
+		/// <summary>
+		/// Members take implicit values from 0 in declaration order; reordering renumbers them.
+		/// </summary>
+		enum ProfileItem
+			{
+			PointerOption, ColorOption, AttributeOption,
+			SizingOption, NavigationOption, UsageOption, ColorLegend,
+			MemberSelection, InfoLabels, VisibleRoute, FrameId, 
+			PlayButtons, RouteMarking, FrequencyMenu, MarkerLocate,
+			MarkerType, DmCurrentLive
+			}
 
 		static ProfileItem[][] locatorMenu = {
 			new ProfileItem[] { 
@@ -516,6 +544,20 @@ namespace vLocFormsCpp {
 				ProfileItem.PlayButtons
 			}
 		};
+
+		/// <summary>
+		/// Shows or hides a menu's option rows, marking its header row. A menu opens only while it
+		/// is on the menu, unless it is always expandable.
+		/// </summary>
+		private void ExpandMenu (int menuIndex, [MarshalAs(UnmanagedType.U1)] bool expand) {
+			int r = menuToRow[menuIndex];
+			int n = valueOptions[AppScope.Instance( ).langIndex][menuIndex].Length;
+			expand = expand && n > 1 && ( IsAlwaysExpandable( menuIndex ) || dataGridView1.GetCheckBoxState( r ) );
+			menuExpanded[menuIndex] = expand;
+			dataGridView1.Rows[r].HeaderCell.Value = ( n > 1 ) ? rowMarker[expand ? 1 : 0] : "";
+			for ( int i = 1; i < n; ++i )
+				dataGridView1.Rows[r + i].Visible = expand;
+		}
 
 		public void SetMuiUI()
 		{

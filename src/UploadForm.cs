@@ -274,11 +274,11 @@ namespace vLocFormsCpp
 	catch(SerializationException)
 	{
 	    MessageBox.Show(
-		Module1.jx().GetStringText(
-		    Module1.jx().langId,
+		AppScope.Instance().GetStringText(
+		    AppScope.Instance().langId,
 		    1196),
-		Module1.jx().GetStringText(
-		    Module1.jx().langId,
+		AppScope.Instance().GetStringText(
+		    AppScope.Instance().langId,
 		    1197),
 		MessageBoxButtons.OK, 
 		MessageBoxIcon.Exclamation);
@@ -343,11 +343,11 @@ namespace vLocFormsCpp
 	catch(Exception)
 	{
 	    MessageBox.Show(
-		Module1.jx().GetStringText(
-		    Module1.jx().langId,
+		AppScope.Instance().GetStringText(
+		    AppScope.Instance().langId,
 		    1194),
-		Module1.jx().GetStringText(
-		    Module1.jx().langId,
+		AppScope.Instance().GetStringText(
+		    AppScope.Instance().langId,
 		    1195),
 		MessageBoxButtons.OK, 
 		MessageBoxIcon.Exclamation);
@@ -936,7 +936,7 @@ namespace vLocFormsCpp
 
 	    if(datalogFormatter.WriteDatalog(
 		   exportFileDialog.FileName, 
-		   LocateDatalog.ExportData()))
+		   LocateDatalog))
 	    {
 		// The saved flag is set only when WriteDatalog reports success, so a failed export still
 		// requires confirmation before erasing.
@@ -957,7 +957,7 @@ namespace vLocFormsCpp
 
 	    if(datalogFormatter.WriteDatalog(
 		   exportFileDialog.FileName,
-		   DmDatalog.ExportData()))
+		   DmDatalog))
 	    {
 		DmLogSaved = true;
 	    }
@@ -976,7 +976,7 @@ namespace vLocFormsCpp
 
 	    if(datalogFormatter.WriteDatalog(
 		   exportFileDialog.FileName,
-		   AfDatalog.ExportData()))
+		   AfDatalog))
 	    {
 		AFrameLogSaved = true;
 	    }
@@ -995,7 +995,7 @@ namespace vLocFormsCpp
 
 	    if(datalogFormatter.WriteDatalog(
 		   exportFileDialog.FileName,
-		   VbDatalog.ExportData()))
+		   VbDatalog))
 	    {
 		VbLogSaved = true;
 	    }
@@ -1077,7 +1077,7 @@ namespace vLocFormsCpp
     {
 	MapPreviewForm mapPreview = new MapPreviewForm();
 
-	mapPreview.GenerateMap(AfDatalog.ExportData());
+	mapPreview.GenerateMap(AfDatalog);
 	mapPreview.ShowMapPreview();
     }
 
@@ -1085,7 +1085,7 @@ namespace vLocFormsCpp
     {
 	MapPreviewForm mapPreview = new MapPreviewForm();
 
-	mapPreview.GenerateMap(LocateDatalog.ExportData());
+	mapPreview.GenerateMap(LocateDatalog);
 	mapPreview.ShowMapPreview();
     }
     
@@ -1093,7 +1093,7 @@ namespace vLocFormsCpp
     {
 	MapPreviewForm mapPreview = new MapPreviewForm();
 
-	mapPreview.GenerateMap(DmDatalog.ExportData());
+	mapPreview.GenerateMap(DmDatalog);
 	mapPreview.ShowMapPreview();
     }
 
@@ -1101,7 +1101,7 @@ namespace vLocFormsCpp
     {
 	MapPreviewForm mapPreview = new MapPreviewForm();
 
-	mapPreview.GenerateMap(VbDatalog.ExportData());
+	mapPreview.GenerateMap(VbDatalog);
 	mapPreview.ShowMapPreview();
     }
     

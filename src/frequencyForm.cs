@@ -974,6 +974,7 @@ namespace vLocFormsCpp
     label2.Text = scope.GetStringText(scope.langId, 1085 /*"Move:"*/);
     label1.Text = scope.GetStringText(scope.langId, 1086 /*"View language:"*/);
     btnFileSave.Text = scope.GetStringText(scope.langId, 1087 /*"Save"*/);
+    this.Text = scope.GetStringText(scope.langId, 1088 /*"Frequencies"*/);
  
 	this.UserEnabled.HeaderText = scope.GetStringText(scope.langId, 1089 /*"On Menu"*/);
     this.UserSelected.HeaderText = scope.GetStringText(scope.langId, 1091 /*"On f-Key"*/);
@@ -1134,7 +1135,7 @@ namespace vLocFormsCpp
     /// Rows are ordered by UI language index. Within a row, the 26 entries follow the language
     /// columns from English to Latvian.
     /// </summary>
-    private static string[][] languageOptions = new string[][]
+    internal static string[][] languageOptions = new string[][]
         {
             new string[] 
             {

@@ -1,0 +1,13 @@
+using System;
+using System.ComponentModel;
+
+namespace vLocFormsCpp
+{
+	public partial class EngForm
+	{
+		private void DataCaptureComplete(object sender, RunWorkerCompletedEventArgs e)
+		{
+			throw new NotImplementedException();
+		}
+	}
+}

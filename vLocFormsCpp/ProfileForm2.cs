@@ -1,0 +1,17 @@
+using System;
+
+namespace vLocFormsCpp
+{
+	public partial class ProfileForm2
+		{
+		public override void PackData()
+			{
+			throw new NotImplementedException();
+			}
+
+		public override void UnpackData()
+			{
+			throw new NotImplementedException();
+			}
+		}
+	}
