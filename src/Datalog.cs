@@ -448,14 +448,19 @@ namespace vLocFormsCpp
             get { throw new NotImplementedException(); }
         }
 
-        public virtual void Import(byte[] data, int offset)
+        /// <summary>
+        /// Reads the record from the bytes of a DatalogData at offset.
+        /// </summary>
+        public virtual unsafe void Import(byte[] data, int offset)
         {
-            throw new NotImplementedException();
+            fixed (byte* p = &data[offset])
+                LogData = *(DatalogData*)p;
         }
 
-        public virtual void Export(byte[] data, int offset)
+        public virtual unsafe void Export(byte[] data, int offset)
         {
-            throw new NotImplementedException();
+            fixed (byte* p = &data[offset])
+                *(DatalogData*)p = logData;
         }
 
         protected DatalogData logData;
@@ -599,6 +604,19 @@ namespace vLocFormsCpp
                 return ((double)vbData.VBcentreaccuracy / 1000.0);
             }
         }
+        public override unsafe void Import(byte[] data, int offset)
+        {
+            fixed (byte* p = &data[offset])
+                vbData = *(VectorBarData*)p;
+            LogData = vbData.op_Implicit();
+        }
+
+        public override unsafe void Export(byte[] data, int offset)
+        {
+            fixed (byte* p = &data[offset])
+                *(VectorBarData*)p = vbData;
+        }
+
         protected VectorBarData vbData;
     }
 

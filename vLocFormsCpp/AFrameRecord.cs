@@ -5,5 +5,16 @@ namespace vLocFormsCpp
     /// </summary>
     public class AFrameRecord : DatalogRecord
     {
+        public override unsafe void Import(byte[] data, int offset)
+        {
+            fixed (byte* p = &data[offset])
+                LogData = (*(AFrameData*)p).op_Implicit();
+        }
+
+        public override unsafe void Export(byte[] data, int offset)
+        {
+            fixed (byte* p = &data[offset])
+                *(AFrameData*)p = new AFrameData(logData);
+        }
     }
 }
