@@ -99,7 +99,7 @@ namespace vLocFormsCpp
             Controls.Add(logList);
             Controls.Add(menu);
             MainMenuStrip = menu;
-            ClientSize = new System.Drawing.Size(760, 560);
+            ClientSize = new System.Drawing.Size(900, 600);
 
             saveFileDialog.Filter = openFileDialog.Filter = "Configuration Files (*.cfg)|*.cfg";
             scope.FileDirtyChanged += (s, e) => UpdateTitle();
