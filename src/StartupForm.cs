@@ -137,7 +137,9 @@ namespace vLocFormsCpp
 					pictureBox1.Load( fileDialog.FileName );
 					AppScope.Instance().FileDirty = true;
 					}
-				catch ( System.ArgumentException )
+				// Under Mono PictureBox.Load goes through Image.FromFile, which reports a file that is no
+				// picture as OutOfMemoryException.
+				catch ( Exception ex ) when ( ex is ArgumentException || ex is OutOfMemoryException )
 					{
 					MessageBox.Show(
 						AppScope.Instance().GetStringText(
