@@ -7,7 +7,8 @@ namespace vLocFormsCpp
 	{
 		private void DataCaptureComplete(object sender, RunWorkerCompletedEventArgs e)
 		{
-			throw new NotImplementedException();
+			Busy = false;
+			UpdateStartButton();
 		}
 	}
 }
