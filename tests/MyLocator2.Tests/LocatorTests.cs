@@ -13,18 +13,25 @@ namespace MyLocator2.Tests
     /// <summary>
     /// Transfers between the program and the locator stand-in (stubs/Locator.cs).
     /// </summary>
-    public class LocatorTests
+    public class LocatorTests : IDisposable
     {
         private readonly string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
         private readonly nint handle;
 
         public LocatorTests()
         {
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             File.WriteAllText(Path.Combine(folder, "pid"), "290");
             Environment.SetEnvironmentVariable("MYLOCATOR2_LOCATOR", folder);
             ushort pid;
             handle = Module1.HidFindLocator(out pid);
             AppScope.Instance().UsbLocator.Connect(pid);
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("MYLOCATOR2_LOCATOR", null);
+            AppScope.Instance().UsbLocator.Disconnect();
         }
 
         private static void Until(Func<bool> done)
