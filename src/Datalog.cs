@@ -445,7 +445,12 @@ namespace vLocFormsCpp
 
         public double MarkerSignal
         {
-            get { throw new NotImplementedException(); }
+            get
+            {
+                // The marker signal is held in Reading2 in thousandths (ours), as Depth is in
+                // millimetres. For example, 1250 gives 1.250.
+                return logData.Reading2 / 1000.0;
+            }
         }
 
         /// <summary>

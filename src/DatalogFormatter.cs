@@ -13,8 +13,8 @@ namespace vLocFormsCpp
     /// </summary>
     class DatalogCsvFormatter : DatalogFormatter
     {
-        protected string sep;
-        protected System.IO.StreamWriter s;
+        public string sep;
+        protected System.IO.TextWriter s;
 
         protected override void Open(string filename)
         {

@@ -7,9 +7,9 @@ namespace vLocFormsCpp
 {
     /// <summary>
     /// Writes a point shapefile, with a .dbf attribute table and a WGS 84 .prj sharing its base
-    /// name.
+    /// name. The attributes are the CSV's columns, each a string field.
     /// </summary>
-    class DatalogShpFormatter : DatalogFormatter
+    class DatalogShpFormatter : DatalogCsvFormatter
     {
         unsafe protected SHPInfo* hSHP;
         unsafe protected DBFInfo* hDBF;
@@ -51,6 +51,36 @@ namespace vLocFormsCpp
             // how to read them.
             prjWriter.WriteLine("GEOGCS[\"WGS 84\",DATUM[\"WGS_1984\",SPHEROID[\"WGS 84\",6378137,298.257223563]],PRIMEM[\"Greenwich\",0],UNIT[\"degree\",0.0174532925199433]]");
             prjWriter.Close();
+        }
+
+        unsafe protected override void WriteHeader()
+        {
+            // dBASE keeps the first 10 characters of a field name.
+            foreach (string name in CsvRow(base.WriteHeader))
+                Module1.DBFAddField(hDBF, name, 0, 64, 0);
+        }
+
+        unsafe protected override void WriteRecord()
+        {
+            double x = Record.Longitude;
+            double y = Record.Latitude;
+            SHPObject* point = Module1.SHPCreateSimpleObject(1, 1, &x, &y, null);
+            int iShape = Module1.SHPWriteObject(hSHP, -1, point);
+            Module1.SHPDestroyObject(point);
+            string[] values = CsvRow(base.WriteRecord);
+            for (int i = 0; i < values.Length; ++i)
+                DBFWriteStringAttribute(hDBF, iShape, i, values[i]);
+        }
+
+        /// <summary>
+        /// The row the CSV formatter writes, split into its columns.
+        /// </summary>
+        protected string[] CsvRow(Action writeRow)
+        {
+            sep = "\t";
+            s = new StringWriter();
+            writeRow();
+            return s.ToString().TrimEnd('\r', '\n').Split('\t');
         }
 
         unsafe protected override void Close()

@@ -14,6 +14,15 @@ namespace vLocFormsCpp
         unsafe protected tagSheetHandle* hSheet;
         protected double accumulatedDistance;
 
+        unsafe protected override void Open(string filename)
+        {
+            xlFilename = filename;
+            hBook = Module1.xlCreateBookW();
+            IntPtr p = Marshal.StringToHGlobalUni("Datalog");
+            hSheet = Module1.xlBookAddSheetW(hBook, (char*)p.ToPointer(), null);
+            Marshal.FreeHGlobal(p);
+        }
+
         /// <summary>
         /// The book is saved before it is released. Releasing first would lose the handle that the
         /// save needs.

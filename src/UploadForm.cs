@@ -369,7 +369,7 @@ namespace vLocFormsCpp
 	{
 	case 0: // Plain Text
 	case 1: // Comma Separated Values
-	    datalogFormatter = new DatalogCsvFormatter();
+	    datalogFormatter = new DatalogCsvFormatter { sep = exportFileDialog.FilterIndex == 1 ? "\t" : "," };
 	    break;
 	case 2: // Keyhole Markup Language
 	    datalogFormatter = new DatalogKmlFormatter();

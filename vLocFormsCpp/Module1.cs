@@ -6,6 +6,7 @@ namespace vLocFormsCpp
     // Opaque handles of shapelib.
     public struct SHPInfo { }
     public struct DBFInfo { }
+    public struct SHPObject { }
 
     /// <summary>
     /// The native functions the program calls. The C runtime comes from msvcrt.dll, which Mono
@@ -41,6 +42,18 @@ namespace vLocFormsCpp
 
         [DllImport(Shapelib)]
         public static extern void DBFClose(DBFInfo* hDBF);
+
+        [DllImport(Shapelib)]
+        public static extern SHPObject* SHPCreateSimpleObject(int nSHPType, int nVertices, double* padfX, double* padfY, double* padfZ);
+
+        [DllImport(Shapelib)]
+        public static extern int SHPWriteObject(SHPInfo* hSHP, int iShape, SHPObject* psObject);
+
+        [DllImport(Shapelib)]
+        public static extern void SHPDestroyObject(SHPObject* psObject);
+
+        [DllImport(Shapelib)]
+        public static extern int DBFAddField(DBFInfo* hDBF, string pszFieldName, int eType, int nWidth, int nDecimals);
 
         [DllImport(Shapelib)]
         public static extern int DBFWriteStringAttribute(DBFInfo* hDBF, int iShape, int iField, sbyte* pszFieldValue);
