@@ -55,7 +55,8 @@ namespace vLocFormsCpp
 
         unsafe protected override void WriteHeader()
         {
-            // dBASE keeps the first 10 characters of a field name.
+            // Each column a string field (type 0) 64 wide; dBASE keeps the first 10 characters of a
+            // field name.
             foreach (string name in CsvRow(base.WriteHeader))
                 Module1.DBFAddField(hDBF, name, 0, 64, 0);
         }
@@ -64,6 +65,7 @@ namespace vLocFormsCpp
         {
             double x = Record.Longitude;
             double y = Record.Latitude;
+            // One vertex of shape type 1 (point), appended as the next shape (-1).
             SHPObject* point = Module1.SHPCreateSimpleObject(1, 1, &x, &y, null);
             int iShape = Module1.SHPWriteObject(hSHP, -1, point);
             Module1.SHPDestroyObject(point);
