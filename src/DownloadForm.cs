@@ -14,7 +14,7 @@ namespace vLocFormsCpp
 
     public partial class DownloadForm : TabBase
     {
-        private static string MyLocatorUri = "https://updates.example/";
+        private static string MyLocatorUri { get { return Settings.Instance().UpdateServerUri; } }
         private UpdateState updateState = UpdateState.Idle;
         private UpdateType updateType;
 

@@ -35,9 +35,49 @@ namespace vLocFormsCpp
                 MemoryImage[i] = 0xff;
         }
 
-        public void ReadFromStream(System.IO.StreamReader reader)
+        /// <summary>
+        /// Reads Intel HEX records ":LLAAAATT<data>CC" up to the end-of-file record (01). Data
+        /// records (00) go to addr_base + AAAA; 02 and 04 set addr_base (segment << 4, linear
+        /// << 16). A record whose bytes do not sum to 0, a malformed line, data past the image or a
+        /// missing end-of-file record sets Error, and LdrOk is then false.
+        /// </summary>
+        unsafe public void ReadFromStream(System.IO.StreamReader reader)
         {
-            throw new System.NotImplementedException();
+            Initialise();
+            string Record;
+            while (!EOF && !Error && (Record = reader.ReadLine()) != null)
+            {
+                int pos = 1;
+                if (Record.Length < 11 || Record[0] != ':' || Record.Length != 11 + 2 * ReadHex(Record, &pos, 2))
+                {
+                    Error = true;
+                    break;
+                }
+                uint sum = 0;
+                for (pos = 1; pos < Record.Length; )
+                    sum += ReadHex(Record, &pos, 2);
+                pos = 3;
+                int count = (Record.Length - 11) / 2;
+                int address = addr_base + (int)ReadHex(Record, &pos, 4);
+                uint type = ReadHex(Record, &pos, 2);
+                Error = (sum & 0xff) != 0 || (type == 0 && address + count > MemoryImage.Length);
+                if (Error)
+                    break;
+                ++RecordCount;
+                if (type == 0)
+                {
+                    for (int i = 0; i < count; ++i)
+                        MemoryImage[address + i] = (byte)ReadHex(Record, &pos, 2);
+                    if (address + count > Length)
+                        Length = address + count;
+                }
+                else if (type == 1)
+                    EOF = true;
+                else if (type == 2 || type == 4)
+                    addr_base = (int)ReadHex(Record, &pos, 4) << (type == 2 ? 4 : 16);
+            }
+            Error = Error || !EOF;
+            LdrOk = !Error;
         }
 
         /// <summary>

@@ -17,6 +17,9 @@ namespace vLocFormsCpp
 
         protected Settings()
         {
+            // Mono saves a setting still at its default as empty, and a string setting reads that
+            // back as ""; assigning each value before the save makes Mono write the value itself.
+            SettingsSaving += (sender, e) => { foreach (SettingsPropertyValue value in PropertyValues) value.PropertyValue = value.PropertyValue; };
         }
 
         public static Settings Instance()
@@ -94,6 +97,24 @@ namespace vLocFormsCpp
             set
             {
                 this["UploadMetresSelect"] = value;
+            }
+        }
+
+        /// <summary>
+        /// The update server's address, ending in "/"; documents.xml and documents/&lt;id&gt;/download
+        /// are read below it.
+        /// </summary>
+        [DefaultSettingValue("https://updates.example/")]
+        [UserScopedSetting]
+        public string UpdateServerUri
+        {
+            get
+            {
+                return (string)this["UpdateServerUri"];
+            }
+            set
+            {
+                this["UpdateServerUri"] = value;
             }
         }
 
