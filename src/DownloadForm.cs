@@ -218,7 +218,8 @@ namespace vLocFormsCpp
         {
             if (e.Error != null)
             {
-                this.WebUpdateServerInfoFail();
+                if (!e.Cancelled)
+                    this.WebUpdateServerInfoFail();
                 this.raise_LogMessage(e.Error.ToString());
             }
             else
