@@ -14,7 +14,7 @@ namespace vLocFormsCpp
 
     public partial class DownloadForm : TabBase
     {
-        private static string MyLocatorUri = "https://updates.example/";
+        private static string MyLocatorUri { get { return Settings.Instance().UpdateServerUri; } }
         private UpdateState updateState = UpdateState.Idle;
         private UpdateType updateType;
 
@@ -218,7 +218,8 @@ namespace vLocFormsCpp
         {
             if (e.Error != null)
             {
-                this.WebUpdateServerInfoFail();
+                if (!e.Cancelled)
+                    this.WebUpdateServerInfoFail();
                 this.raise_LogMessage(e.Error.ToString());
             }
             else
