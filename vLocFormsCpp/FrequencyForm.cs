@@ -1,20 +1,80 @@
 using System;
+using System.Data;
 using System.IO;
+using System.Text;
 
 namespace vLocFormsCpp
 {
+  /// <summary>
+  /// The packed frequency table is one 32-byte entry per row, in row order: the value (UInt32),
+  /// the status word (UInt32, bits as UnpackFreqItem reads them), both low byte first, then the
+  /// display name (the English column) in ASCII, zero-terminated, in 24 bytes. An entry whose
+  /// value is 0xFFFFFFFF, as in erased flash, ends the table.
+  /// </summary>
   public partial class FrequencyForm
   {
+    private const Int32 FreqItemSize = 32;
+
     public override void PackData() {
-      throw new NotImplementedException();
+      dataGridView1.EndEdit();
+      ClearData();
+      UInt32[] toneModes = new UInt32[3] { 0, 1, 5 };
+      Int32 offset = 0;
+      foreach (DataRow row in frequencyTable.Rows) {
+        // A chosen passive mode stands for its tone value, as UnpackFreqItem reads it back.
+        Int32 toneMode = PassiveMode.Items.IndexOf(row["PassiveMode"]);
+        UInt32 value = toneMode > 0 ? toneModes[toneMode - 1] : Convert.ToUInt32(row["Frequency"]);
+        // The active-low flags and the bandwidth are built inverted; a blank bandwidth packs as 15.
+        Int32 bw = Bandwidth.Items.IndexOf(row["Bandwidth"]) - 1;
+        UInt32 inverted = (UInt32)((bw < 0 ? 0xF : bw) << 4);
+        if (GetCheckBoxData(row, "SD1")) inverted |= 0x2;
+        if (GetCheckBoxData(row, "SD2")) inverted |= 0x4;
+        if (GetCheckBoxData(row, "SignalSelect")) inverted |= 0x100;
+        if (GetCheckBoxData(row, "FaultFind8K")) inverted |= 0x200;
+        if (GetCheckBoxData(row, "FaultFind")) inverted |= 0x400;
+        if (GetCheckBoxData(row, "MilliHertz")) inverted |= 0x800;
+        if (GetCheckBoxData(row, "LoTrack")) inverted |= 0x8;
+        UInt32 status = ~inverted & 0x7FFFFFFE;
+        if (GetCheckBoxData(row, "Enabled")) status |= 0x80000000;
+        if (GetCheckBoxData(row, "Selected")) status |= 0x1;
+
+        BitConverter.GetBytes(value).CopyTo(dataArray, offset);
+        BitConverter.GetBytes(status).CopyTo(dataArray, offset + 4);
+        Byte[] name = Encoding.ASCII.GetBytes(row["EN"] as String ?? "");
+        Int32 length = Math.Min(name.Length, FreqItemSize - 9);
+        Array.Copy(name, 0, dataArray, offset + 8, length);
+        dataArray[offset + 8 + length] = 0;
+        offset += FreqItemSize;
+      }
     }
 
     public override void UnpackData() {
-      throw new NotImplementedException();
+      dataGridView1.CancelEdit();
+      frequencyTable.Rows.Clear();
+      for (Int32 offset = 0; IsFreqItem(offset); offset += FreqItemSize)
+        UnpackFreqItem(BitConverter.ToUInt32(dataArray, offset), BitConverter.ToUInt32(dataArray, offset + 4), GetItemName(offset));
+      dataLoaded = true;
     }
 
+    private Boolean IsFreqItem(Int32 offset) {
+      return offset < dataArray.Length && BitConverter.ToUInt32(dataArray, offset) != 0xFFFFFFFF;
+    }
+
+    private String GetItemName(Int32 offset) {
+      String name = Encoding.ASCII.GetString(dataArray, offset + 8, FreqItemSize - 8);
+      return name.Substring(0, name.IndexOf('\0'));
+    }
+
+    /// <summary>
+    /// Writes the packed table as a C array of { value, status, name } entries.
+    /// </summary>
     protected void GenerateCode(StreamWriter stream) {
-      throw new NotImplementedException();
+      PackData();
+      stream.WriteLine("const struct {{ unsigned long value, status; char name[{0}]; }} freqTable[] = {{", FreqItemSize - 8);
+      for (Int32 offset = 0; IsFreqItem(offset); offset += FreqItemSize)
+        stream.WriteLine("  {{ {0}, 0x{1:X8}, \"{2}\" }},", BitConverter.ToUInt32(dataArray, offset),
+          BitConverter.ToUInt32(dataArray, offset + 4), GetItemName(offset));
+      stream.WriteLine("};");
     }
   }
 }
