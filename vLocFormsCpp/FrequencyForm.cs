@@ -9,7 +9,8 @@ namespace vLocFormsCpp
   /// The packed frequency table is one 32-byte entry per row, in row order: the value (UInt32),
   /// the status word (UInt32, bits as UnpackFreqItem reads them), both low byte first, then the
   /// display name (the English column) in ASCII, zero-terminated, in 24 bytes. An entry whose
-  /// value is 0xFFFFFFFF, as in erased flash, ends the table.
+  /// value is 0xFFFFFFFF, as in erased flash, ends the table. A row still without a frequency is
+  /// left out.
   /// </summary>
   public partial class FrequencyForm
   {
@@ -21,6 +22,8 @@ namespace vLocFormsCpp
       UInt32[] toneModes = new UInt32[3] { 0, 1, 5 };
       Int32 offset = 0;
       foreach (DataRow row in frequencyTable.Rows) {
+        if (row.IsNull("Frequency"))
+          continue;
         // A chosen passive mode stands for its tone value, as UnpackFreqItem reads it back.
         Int32 toneMode = PassiveMode.Items.IndexOf(row["PassiveMode"]);
         UInt32 value = toneMode > 0 ? toneModes[toneMode - 1] : Convert.ToUInt32(row["Frequency"]);

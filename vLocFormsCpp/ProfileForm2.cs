@@ -4,9 +4,9 @@ using System.Data;
 namespace vLocFormsCpp
 {
 	/// <summary>
-	/// The packed frequency profile is one byte per row of the frequency table, in row order: bit 0
-	/// UserEnabled, bit 1 UserSelected. 0xFF, as in erased flash, keeps the row's choices as the
-	/// frequency table gave them.
+	/// The packed frequency profile is one byte per row of the frequency table that has a frequency
+	/// (the rows FrequencyForm packs), in row order: bit 0 UserEnabled, bit 1 UserSelected. 0xFF,
+	/// as in erased flash, keeps the row's choices as the frequency table gave them.
 	/// </summary>
 	public partial class ProfileForm2
 		{
@@ -14,11 +14,10 @@ namespace vLocFormsCpp
 			{
 			dataGridView1.EndEdit();
 			ClearData();
-			for ( int i = 0; i < frequencyTable.Rows.Count; ++i )
-				{
-				DataRowView row = frequencyTable.DefaultView[i];
-				dataArray[i] = (byte)( ( GetCheckBoxData( row, "UserEnabled" ) ? 1 : 0 ) | ( GetCheckBoxData( row, "UserSelected" ) ? 2 : 0 ) );
-				}
+			int i = 0;
+			foreach ( DataRowView row in frequencyTable.DefaultView )
+				if ( !row.Row.IsNull( "Frequency" ) )
+					dataArray[i++] = (byte)( ( GetCheckBoxData( row, "UserEnabled" ) ? 1 : 0 ) | ( GetCheckBoxData( row, "UserSelected" ) ? 2 : 0 ) );
 			}
 
 		public override void UnpackData()

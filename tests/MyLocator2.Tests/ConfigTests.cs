@@ -204,6 +204,8 @@ namespace MyLocator2.Tests
                     MenuRoundTrip(profile, menu);
                     if (scope.langIndex == 24)
                     {
+                        Invoke(profile, "dataGridView1_RowHeaderMouseClick", menu, new DataGridViewCellMouseEventArgs(-1, 1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+                        Assert.True(menu.Rows[2].Visible);
                         string code = Code(profile);
                         Assert.Contains("menuData[17] = {" + Words(profile.dataArray, 2, 0xFFFF), code);
                         Assert.Contains("presetData[17] = {" + Words(profile.dataArray, 62, 0), code);
