@@ -108,7 +108,15 @@ namespace vLocFormsCpp
 
             locatorTimer.Interval = 1000;
             locatorTimer.Tick += (s, e) => CheckLocator();
-            locatorTimer.Start();
+        }
+
+        /// <summary>
+        /// The locator is looked for while the window is shown.
+        /// </summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            locatorTimer.Enabled = Visible;
+            base.OnVisibleChanged(e);
         }
 
         private void Log(string message)

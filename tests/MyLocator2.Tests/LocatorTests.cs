@@ -158,5 +158,35 @@ namespace MyLocator2.Tests
             Assert.Equal("0", Text(uploadForm, "textLocateLogCount"));
             Assert.Equal("1", Text(uploadForm, "textDmLogCount"));
         }
+        private static Form1 StartedWithTheLocator()
+        {
+            Form1 main = new Form1();
+            main.GetType().GetMethod("CheckLocator", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, null);
+            return main;
+        }
+
+        private static ToolStripItem LocatorMenu(Form1 main, int item)
+        {
+            return ((ToolStripMenuItem)main.MainMenuStrip.Items[1]).DropDownItems[item];
+        }
+
+        [Fact]
+        public void ConfigurationGoesToTheLocatorAndComesBack()
+        {
+            Form1 main = StartedWithTheLocator();
+            BaseLib.AttributeValueDGV grid = main.Controls.Find("dataGridView1", true).OfType<BaseLib.AttributeValueDGV>().First();
+            grid.Rows[2].Cells[1].Value = "Rev 5";
+            LocatorMenu(main, 0).PerformClick();
+
+            foreach (string area in new[] { "HardwareConfig", "SoftwareConfig", "FrequencyTable", "FrequencyProfile", "MenuProfile", "SplashScreen" })
+                Assert.True(File.Exists(Path.Combine(folder, area + ".bin")), area);
+            Assert.Equal(2, File.ReadAllBytes(Path.Combine(folder, "HardwareConfig.bin"))[2]);
+
+            main = StartedWithTheLocator();
+            grid = main.Controls.Find("dataGridView1", true).OfType<BaseLib.AttributeValueDGV>().First();
+            Assert.Null(grid.Rows[2].Cells[1].Value);
+            LocatorMenu(main, 1).PerformClick();
+            Assert.Equal("Rev 5", grid.Rows[2].Cells[1].Value);
+        }
     }
 }

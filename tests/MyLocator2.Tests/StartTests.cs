@@ -77,7 +77,7 @@ namespace MyLocator2.Tests
             {
                 advanced.PerformClick();
                 Settings.Instance().DisplayLanguage = 1033;
-                form.Close();
+                form.Hide();
             }
         }
 
