@@ -178,8 +178,15 @@ namespace MyLocator2.Tests
             grid.Rows[2].Cells[1].Value = "Rev 5";
             LocatorMenu(main, 0).PerformClick();
 
-            foreach (string area in new[] { "HardwareConfig", "SoftwareConfig", "FrequencyTable", "FrequencyProfile", "MenuProfile", "SplashScreen" })
-                Assert.True(File.Exists(Path.Combine(folder, area + ".bin")), area);
+            // Each area holds its tab's packed bytes, less the trailing erased ones.
+            BaseLib.CfgTabBase[] tabs = (BaseLib.CfgTabBase[])typeof(Form1).GetField("cfgTabs", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+            DOWNLOAD_TARGET[] targets = (DOWNLOAD_TARGET[])typeof(Form1).GetField("cfgTargets", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+            for (int i = 0; i < tabs.Length; ++i)
+            {
+                byte[] area = File.ReadAllBytes(Path.Combine(folder, targets[i] + ".bin"));
+                Assert.Equal(tabs[i].dataArray.Take(area.Length), area);
+                Assert.All(tabs[i].dataArray.Skip(area.Length), b => Assert.Equal(0xFF, b));
+            }
             Assert.Equal(2, File.ReadAllBytes(Path.Combine(folder, "HardwareConfig.bin"))[2]);
 
             main = StartedWithTheLocator();
