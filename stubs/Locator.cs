@@ -33,10 +33,10 @@ namespace vLocFormsCpp
         public static nint HidFindLocator(out ushort pid)
         {
             pid = 0;
-            string folder = System.Environment.GetEnvironmentVariable("MYLOCATOR2_LOCATOR");
-            if (folder == null || !System.IO.File.Exists(System.IO.Path.Combine(folder, "pid")))
+            string folder = Environment.GetEnvironmentVariable("MYLOCATOR2_LOCATOR");
+            if (folder == null || !File.Exists(Path.Combine(folder, "pid")))
                 return -1;
-            pid = ushort.Parse(System.IO.File.ReadAllText(System.IO.Path.Combine(folder, "pid")).Trim());
+            pid = ushort.Parse(File.ReadAllText(Path.Combine(folder, "pid")).Trim());
             return 1;
         }
 
