@@ -15,6 +15,7 @@ namespace BaseLib
         public AttributeValueDGV(IContainer container)
         {
             container.Add(this);
+            GridDirtyState.Follow(this);
         }
 
         public void AddRows(string[][] rows)

@@ -12,6 +12,7 @@ namespace vLocFormsCpp
 			{
 			InitializeComponent();
 			SetMuiUI();
+			GridDirtyState.Follow( dataGridView1 );
 
 			// Prepare frequency display
 			cellStyleNormal= this.dataGridView1.RowsDefaultCellStyle;
@@ -48,6 +49,8 @@ namespace vLocFormsCpp
 				DataView view= new DataView( value );
 				dataView1= view;
 				view.RowFilter= "Enabled = 'True'";
+				// Mono generates the other columns at any later binding unless told not to.
+				this.dataGridView1.AutoGenerateColumns = false;
 				this.dataGridView1.DataSource = this.dataView1;
 
 				// Hide columns we never want to see

@@ -90,6 +90,9 @@ namespace vLocFormsCpp
     for (columnIndex = 0; columnIndex < dataGridView1.Columns.Count; columnIndex++) {
       dataGridView1.Columns[columnIndex].SortMode = DataGridViewColumnSortMode.NotSortable;
       frequencyTable.Columns.Add(dataGridView1.Columns[columnIndex].DataPropertyName);
+      // Check box columns hold bool, the only value Mono's check box cell reads.
+      if (dataGridView1.Columns[columnIndex] is DataGridViewCheckBoxColumn)
+        frequencyTable.Columns[columnIndex].DataType = typeof(Boolean);
     }
     // Only Frequency can be sorted, and only through dataGridView1_ColumnHeaderMouseClick.
     dataGridView1.Columns["Frequency"].SortMode = DataGridViewColumnSortMode.Programmatic;
@@ -103,6 +106,9 @@ namespace vLocFormsCpp
     cellStyleSelected = new DataGridViewCellStyle(cellStyleNormal);
     cellStyleSelected.BackColor = System.Drawing.Color.LightGreen;
     dataGridView1.DataSource = frequencyTable;
+    // Mono raises RowStateChanged before the row counts in SelectedRows.
+    dataGridView1.SelectionChanged += (s, e) => dataGridView1_RowStateChanged(s, null);
+    GridDirtyState.Follow(dataGridView1);
 
     // List item i (from 1 up to the item before "All") maps to grid column EN + i. Index 0 shows
     // English only and the last item shows every language.
@@ -789,8 +795,10 @@ namespace vLocFormsCpp
       XmlReader reader = XmlReader.Create(stream, settings);
       // Rows are cleared first so that loaded rows replace the current rows instead of being
       // appended.
-      frequencyTable.Rows.Clear();
-      frequencyTable.ReadXml(reader);
+      Refill(() => {
+        frequencyTable.Rows.Clear();
+        frequencyTable.ReadXml(reader);
+      });
       reader.Close();
       stream.Close();
     }
@@ -856,8 +864,10 @@ namespace vLocFormsCpp
   private void moveRow(Int32 fromIndex, Int32 toIndex) {
     DataRow newRow = frequencyTable.NewRow();
     newRow.ItemArray = frequencyTable.Rows[fromIndex].ItemArray;
-    frequencyTable.Rows.RemoveAt(fromIndex);
-    frequencyTable.Rows.InsertAt(newRow, toIndex);
+    Refill(() => {
+      frequencyTable.Rows.RemoveAt(fromIndex);
+      frequencyTable.Rows.InsertAt(newRow, toIndex);
+    });
     // The moved row is reselected so that repeated clicks keep moving the same entry.
     dataGridView1.Rows[toIndex].Selected = true;
     dataGridView1.CurrentCell = dataGridView1.Rows[toIndex].Cells["Frequency"];
@@ -889,7 +899,7 @@ namespace vLocFormsCpp
       // ascending.
       SortOrder order = (Column.HeaderCell.SortGlyphDirection != SortOrder.Ascending) ?
                          SortOrder.Ascending : SortOrder.Descending;
-      SortFrequencyTable(order);
+      Refill(() => SortFrequencyTable(order));
       Column.HeaderCell.SortGlyphDirection = order;
     }
   }

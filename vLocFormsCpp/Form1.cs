@@ -41,6 +41,7 @@ namespace vLocFormsCpp
         private OpenFileDialog openFileDialog = new OpenFileDialog();
         private string fileName;
         private nint usbHandle = -1;
+        private bool ldrCheckPending;
 
         public Form1()
         {
@@ -143,26 +144,33 @@ namespace vLocFormsCpp
         {
             ushort pid;
             nint handle = Module1.HidFindLocator(out pid);
-            if (handle == usbHandle)
-                return;
-            usbHandle = handle;
-            Locator locator = AppScope.Instance().UsbLocator;
-            if (handle != -1)
+            if (handle != usbHandle)
             {
-                locator.Connect(pid);
-                Log("Locator connected: " + locator.Name);
+                usbHandle = handle;
+                Locator locator = AppScope.Instance().UsbLocator;
+                if (handle != -1)
+                {
+                    locator.Connect(pid);
+                    Log("Locator connected: " + locator.Name);
+                }
+                else
+                {
+                    locator.Disconnect();
+                    Log("Locator disconnected");
+                }
+                UpdateLocatorMenu();
+                DownloadPopup.Instance().UsbHandle = handle;
+                foreach (TabBase tab in tabs)
+                    tab.UsbHandle = handle;
+                ldrCheckPending = handle != -1 && locator.SupportsWebUpdate;
             }
-            else
+            // The locator's firmware check waits while DownloadForm is busy with another check or
+            // download, and is dropped when the locator leaves meanwhile.
+            if (ldrCheckPending && !downloadForm.Busy)
             {
-                locator.Disconnect();
-                Log("Locator disconnected");
-            }
-            UpdateLocatorMenu();
-            DownloadPopup.Instance().UsbHandle = handle;
-            foreach (TabBase tab in tabs)
-                tab.UsbHandle = handle;
-            if (handle != -1 && locator.SupportsWebUpdate)
+                ldrCheckPending = false;
                 downloadForm.WebLdrUpdateStart();
+            }
         }
 
         private void TransferConfiguration(DOWNLOAD_DIRECTION direction)
@@ -232,17 +240,38 @@ namespace vLocFormsCpp
             OpenConfiguration(openFileDialog.FileName);
         }
 
+        /// <summary>
+        /// A file that is not laid out as SaveConfiguration writes it, each tab's data at its
+        /// length, is refused with a message and changes nothing.
+        /// </summary>
         public void OpenConfiguration(string path)
         {
-            using (BinaryReader reader = new BinaryReader(File.OpenRead(path)))
+            LocatorType locatorType;
+            byte[][] data = new byte[cfgTabs.Length][];
+            try
             {
-                AppScope.Instance().CfgLocator.Value = (LocatorType)reader.ReadInt32();
-                foreach (CfgTabBase tab in cfgTabs)
+                using (BinaryReader reader = new BinaryReader(File.OpenRead(path)))
                 {
-                    byte[] data = reader.ReadBytes(reader.ReadInt32());
-                    Array.Copy(data, tab.dataArray, Math.Min(data.Length, tab.dataArray.Length));
-                    tab.UnpackData();
+                    locatorType = (LocatorType)reader.ReadInt32();
+                    for (int i = 0; i < cfgTabs.Length; ++i)
+                    {
+                        int length = cfgTabs[i].dataArray.Length;
+                        if (reader.ReadInt32() != length || (data[i] = reader.ReadBytes(length)).Length != length)
+                            throw new InvalidDataException();
+                    }
                 }
+            }
+            catch (Exception e) when (e is EndOfStreamException || e is InvalidDataException)
+            {
+                MessageBox.Show(Path.GetFileName(path) + " is not a configuration file.", Text,
+                    MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                return;
+            }
+            AppScope.Instance().CfgLocator.Value = locatorType;
+            for (int i = 0; i < cfgTabs.Length; ++i)
+            {
+                data[i].CopyTo(cfgTabs[i].dataArray, 0);
+                cfgTabs[i].UnpackData();
             }
             fileName = path;
             AppScope.Instance().FileDirty = false;

@@ -53,10 +53,24 @@ namespace vLocFormsCpp
 
     public override void UnpackData() {
       dataGridView1.CancelEdit();
-      frequencyTable.Rows.Clear();
-      for (Int32 offset = 0; IsFreqItem(offset); offset += FreqItemSize)
-        UnpackFreqItem(BitConverter.ToUInt32(dataArray, offset), BitConverter.ToUInt32(dataArray, offset + 4), GetItemName(offset));
+      Refill(() => {
+        frequencyTable.Rows.Clear();
+        for (Int32 offset = 0; IsFreqItem(offset); offset += FreqItemSize)
+          UnpackFreqItem(BitConverter.ToUInt32(dataArray, offset), BitConverter.ToUInt32(dataArray, offset + 4), GetItemName(offset));
+      });
       dataLoaded = true;
+    }
+
+    /// <summary>
+    /// Mono's grid does not follow the table's rows being cleared, removed or inserted: it adds a
+    /// row of its own when the emptied table gets its first row, and puts an inserted row last.
+    /// The grid is unbound while fill changes the rows, then bound again and its rows coloured.
+    /// </summary>
+    private void Refill(Action fill) {
+      dataGridView1.DataSource = null;
+      fill();
+      dataGridView1.DataSource = frequencyTable;
+      FrequencyForm_VisibleChanged(null, null);
     }
 
     private Boolean IsFreqItem(Int32 offset) {

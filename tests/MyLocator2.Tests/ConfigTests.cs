@@ -83,9 +83,12 @@ namespace MyLocator2.Tests
         static FrequencyForm Frequencies()
         {
             FrequencyForm form = new FrequencyForm();
-            form.frequencyTable.Rows.Add("33k", "True", null, "", 33000, "True", null, "True", null, "True", null, "True", null, "True", "Narrow", "33k");
-            form.frequencyTable.Rows.Add("Radio", null, "True", "Radio", 1, null, "True", null, "True", null, "True", null, "True", null, "", "Radio");
-            form.frequencyTable.Rows.Add("512", "True", "True", "", 512, "True", "True", null, null, null, null, null, null, null, "Wide", "512");
+            Invoke(form, "Refill", new Action(() =>
+            {
+                form.frequencyTable.Rows.Add("33k", true, null, "", 33000, true, null, true, null, true, null, true, null, true, "Narrow", "33k");
+                form.frequencyTable.Rows.Add("Radio", null, true, "Radio", 1, null, true, null, true, null, true, null, true, null, "", "Radio");
+                form.frequencyTable.Rows.Add("512", true, true, "", 512, true, true, null, null, null, null, null, null, null, "Wide", "512");
+            }));
             return form;
         }
 
@@ -99,7 +102,7 @@ namespace MyLocator2.Tests
             Func<string[]> shown = () => grids.Select(Shown).Append(string.Join("|", table.Rows.Cast<DataRow>().SelectMany(r => r.ItemArray))).ToArray();
             Choose((AttributeValueDGV)grids[0]);
             Choose((AttributeValueDGV)grids[1]);
-            table.Rows.Add("33k", "False", "False", "", 33000, "True", null, "True", null, null, null, null, null, null, "Wide", "33k");
+            table.Rows.Add("33k", false, false, "", 33000, true, null, true, null, null, null, null, null, null, "Wide", "33k");
             grids[2].Rows[1].Cells[1].Value = true;
             Find<ProfileForm>(main).PackData();
             Find<ProfileForm>(main).UnpackData();
@@ -114,6 +117,18 @@ namespace MyLocator2.Tests
             main.OpenConfiguration(path);
             Assert.Equal(before, shown());
             Assert.Equal(locator, AppScope.Instance().CfgLocator.Value);
+
+            // A file that is no configuration is refused with a message and changes nothing.
+            File.WriteAllText(path, "Meeting notes\nbring the locator\n");
+            AppScope.Instance().FileDirty = true;
+            string title = main.Text;
+            using (Timer ok = new Timer { Interval = 200, Enabled = true })
+            {
+                ok.Tick += (s, e) => { foreach (Form f in Application.OpenForms) if (f.Modal) { f.DialogResult = DialogResult.OK; break; } };
+                main.OpenConfiguration(path);
+            }
+            Assert.Equal(before, shown());
+            Assert.Equal(title, main.Text);
         }
 
         [Fact]
@@ -177,12 +192,12 @@ namespace MyLocator2.Tests
             frequencies.UnpackData();
             profile.ClearPage();
             DataTable table = frequencies.frequencyTable;
-            Assert.Equal("True", table.Rows[0]["UserEnabled"]);
+            Assert.Equal(true, table.Rows[0]["UserEnabled"]);
             table.Rows[0]["UserEnabled"] = false;
             table.Rows[2]["UserSelected"] = false;
             profile.PackData();
             frequencies.UnpackData();
-            Assert.Equal("True", table.Rows[0]["UserEnabled"]);
+            Assert.Equal(true, table.Rows[0]["UserEnabled"]);
             profile.UnpackData();
             Assert.Equal(new[] { false, false, true, false }, new[] { table.Rows[0]["UserEnabled"], table.Rows[1]["UserEnabled"],
                 table.Rows[2]["UserEnabled"], table.Rows[2]["UserSelected"] }.Select(Convert.ToBoolean));

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -17,6 +20,7 @@ namespace MyLocator2.Tests
     {
         private readonly string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
         private readonly nint handle;
+        private Form1 shown;
 
         public LocatorTests()
         {
@@ -32,6 +36,7 @@ namespace MyLocator2.Tests
         {
             Environment.SetEnvironmentVariable("MYLOCATOR2_LOCATOR", null);
             AppScope.Instance().UsbLocator.Disconnect();
+            shown?.Hide();
         }
 
         private static void Until(Func<bool> done)
@@ -161,7 +166,43 @@ namespace MyLocator2.Tests
         private static Form1 StartedWithTheLocator()
         {
             Form1 main = new Form1();
+            CheckLocator(main);
+            return main;
+        }
+
+        private static void CheckLocator(Form1 main)
+        {
             main.GetType().GetMethod("CheckLocator", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, null);
+        }
+
+        private static DataGridView Grid<T>(Form1 main) where T : Form
+        {
+            return main.Controls.Find("dataGridView1", true).OfType<DataGridView>().First(grid => grid.FindForm() is T);
+        }
+
+        /// <summary>
+        /// A click on a check box, as Mono's grid handles one.
+        /// </summary>
+        private static void Click(DataGridView grid, string column, int row)
+        {
+            grid.CurrentCell = grid[column, row];
+            typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(grid, new object[] { new DataGridViewCellEventArgs(grid.CurrentCell.ColumnIndex, row) });
+        }
+
+        /// <summary>
+        /// The locator holds four frequencies: 33000 on the menu and the f-key, 512 and 1 on the
+        /// menu, 8192 off it; the program uploads them.
+        /// </summary>
+        private Form1 UploadedFrequencies()
+        {
+            uint[,] items = { { 33000, 0xFFFFFFFF }, { 512, 0xFFFFFFFE }, { 1, 0xFFFFFFFE }, { 8192, 0x7FFFFFFE } };
+            File.WriteAllBytes(Path.Combine(folder, "FrequencyTable.bin"), Enumerable.Range(0, 4)
+                .SelectMany(i => BitConverter.GetBytes(items[i, 0]).Concat(BitConverter.GetBytes(items[i, 1])).Concat(new byte[24])).ToArray());
+            Form1 main = StartedWithTheLocator();
+            // Mono's grid moves between rows only in a shown window.
+            (shown = main).Show();
+            LocatorMenu(main, 1).PerformClick();
             return main;
         }
 
@@ -194,6 +235,69 @@ namespace MyLocator2.Tests
             Assert.Null(grid.Rows[2].Cells[1].Value);
             LocatorMenu(main, 1).PerformClick();
             Assert.Equal("Rev 5", grid.Rows[2].Cells[1].Value);
+        }
+    
+
+        [Fact]
+        public void FrequencyFlagsGoFromTheLocatorThroughTheGridAndBack()
+        {
+            DataGridView grid = Grid<FrequencyForm>(UploadedFrequencies());
+            Func<string, bool[]> flags = column => grid.Rows.Cast<DataGridViewRow>().Where(row => !row.IsNewRow)
+                .Select(row => Equals(row.Cells[column].Value, true)).ToArray();
+            Assert.Equal(new[] { true, true, true, false }, flags("Enabled"));
+            Assert.Equal(new[] { true, false, false, false }, flags("Selected"));
+
+            Click(grid, "Enabled", 0);
+            Click(grid, "Enabled", 3);
+            Assert.Equal(new[] { false, true, true, true }, flags("Enabled"));
+            FrequencyForm form = (FrequencyForm)grid.FindForm();
+            form.PackData();
+            Assert.Equal(new[] { 0x7FFFFFFFu, 0xFFFFFFFEu }, new[] { BitConverter.ToUInt32(form.dataArray, 4), BitConverter.ToUInt32(form.dataArray, 100) });
+        }
+
+        [Fact]
+        public void AnEditInAGridMarksTheFileAndARefusedOneChangesNothing()
+        {
+            Form1 main = UploadedFrequencies();
+            AppScope.Instance().FileDirty = false;
+            DataGridView profile = Grid<ProfileForm2>(main);
+            Assert.Equal(3, profile.Columns.Cast<DataGridViewColumn>().Count(column => column.Visible));
+            Assert.EndsWith("Untitled", main.Text);
+
+            // 33000 leaves the menu, and with it the f-key; the f-key alone is refused off the menu.
+            Click(profile, "Enabled", 0);
+            Assert.EndsWith("Untitled *", main.Text);
+            Click(profile, "Selected", 0);
+            Assert.Equal(false, profile["Selected", 0].EditedFormattedValue);
+            DataRowView row = (DataRowView)profile.Rows[0].DataBoundItem;
+            Assert.Equal(new object[] { false, false }, new[] { row["UserEnabled"], row["UserSelected"] });
+        }
+
+        [Fact]
+        public void ALocatorsFirmwareCheckWaitsForTheProgramsCheck()
+        {
+            // A port that nothing listens on: each check fails at once.
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            string original = Settings.Instance().UpdateServerUri;
+            Settings.Instance().UpdateServerUri = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+            free.Stop();
+            AppScope scope = AppScope.Instance();
+            try
+            {
+                Form1 main = StartedWithTheLocator();
+                Control title = main.Controls.Find("titleLabel", true)[0];
+                DownloadForm download = (DownloadForm)title.FindForm();
+                Assert.Equal(scope.GetStringText(scope.langId, Msg.SoftwareUpdate), title.Text);
+                Until(() => !download.Busy);
+                CheckLocator(main);
+                Assert.Equal(scope.GetStringText(scope.langId, Msg.USBLocator), title.Text);
+                Until(() => !download.Busy);
+            }
+            finally
+            {
+                Settings.Instance().UpdateServerUri = original;
+            }
         }
     }
 }
