@@ -12,7 +12,7 @@ namespace MyLocator2.Tests
 {
     public class ConfigTests
     {
-        static T Find<T>(Control parent) where T : Control
+        internal static T Find<T>(Control parent) where T : Control
         {
             foreach (Control c in parent.Controls)
             {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -175,11 +173,6 @@ namespace MyLocator2.Tests
             main.GetType().GetMethod("CheckLocator", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, null);
         }
 
-        private static DataGridView Grid<T>(Form1 main) where T : Form
-        {
-            return main.Controls.Find("dataGridView1", true).OfType<DataGridView>().First(grid => grid.FindForm() is T);
-        }
-
         /// <summary>
         /// A click on a check box, as Mono's grid handles one.
         /// </summary>
@@ -241,7 +234,7 @@ namespace MyLocator2.Tests
         [Fact]
         public void FrequencyFlagsGoFromTheLocatorThroughTheGridAndBack()
         {
-            DataGridView grid = Grid<FrequencyForm>(UploadedFrequencies());
+            DataGridView grid = ConfigTests.Find<DataGridView>(ConfigTests.Find<FrequencyForm>(UploadedFrequencies()));
             Func<string, bool[]> flags = column => grid.Rows.Cast<DataGridViewRow>().Where(row => !row.IsNewRow)
                 .Select(row => Equals(row.Cells[column].Value, true)).ToArray();
             Assert.Equal(new[] { true, true, true, false }, flags("Enabled"));
@@ -260,7 +253,7 @@ namespace MyLocator2.Tests
         {
             Form1 main = UploadedFrequencies();
             AppScope.Instance().FileDirty = false;
-            DataGridView profile = Grid<ProfileForm2>(main);
+            DataGridView profile = ConfigTests.Find<DataGridView>(ConfigTests.Find<ProfileForm2>(main));
             Assert.Equal(3, profile.Columns.Cast<DataGridViewColumn>().Count(column => column.Visible));
             Assert.EndsWith("Untitled", main.Text);
 
@@ -277,11 +270,8 @@ namespace MyLocator2.Tests
         public void ALocatorsFirmwareCheckWaitsForTheProgramsCheck()
         {
             // A port that nothing listens on: each check fails at once.
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
             string original = Settings.Instance().UpdateServerUri;
-            Settings.Instance().UpdateServerUri = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
-            free.Stop();
+            Settings.Instance().UpdateServerUri = "http://127.0.0.1:" + UpdateTests.FreePort() + "/";
             AppScope scope = AppScope.Instance();
             try
             {

@@ -63,10 +63,7 @@ namespace MyLocator2.Tests
                 "<download-name>MyLocator2-Setup.zip</download-name><id>1</id><category-id>6</category-id><file-size>1</file-size></document></documents>";
             File.WriteAllText(Path.Combine(dir, "documents.xml"), string.Format(doc, InfoForm.InfoFormInstance().AppVersion));
             File.WriteAllText(Path.Combine(dir, "newer", "documents.xml"), string.Format(doc, "9.0"));
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            int port = FreePort();
             Process server = Process.Start(new ProcessStartInfo("python3", "-m http.server " + port + " -b 127.0.0.1 -d " + dir) { UseShellExecute = false });
             string uri = "http://127.0.0.1:" + port + "/";
             string original = Settings.Instance().UpdateServerUri;
@@ -94,6 +91,18 @@ namespace MyLocator2.Tests
                 Settings.Instance().UpdateServerUri = original;
                 Directory.Delete(dir, true);
             }
+        }
+
+        /// <summary>
+        /// A port on this machine that nothing listens on.
+        /// </summary>
+        internal static int FreePort()
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            return port;
         }
 
         static bool Connects(int port)
