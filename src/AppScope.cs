@@ -201,6 +201,10 @@ namespace vLocFormsCpp {
                 case 5:
                     langIndex = 0;
                     return;
+                case 6:
+                    if(SetThreadLocale(3082) != 0)
+                        langIndex = 6;
+                    return;
                 case 7:
                     if(SetThreadLocale(1035) != 0)
                         langIndex = 19;
@@ -208,6 +212,14 @@ namespace vLocFormsCpp {
                 case 8:
                     if(SetThreadLocale(1036) != 0)
                         langIndex = 3;
+                    return;
+                case 10:
+                    if(SetThreadLocale(1038) != 0)
+                        langIndex = 15;
+                    return;
+                case 12:
+                    if(SetThreadLocale(1040) != 0)
+                        langIndex = 5;
                     return;
                 case 13:
                     if(SetThreadLocale(1041) != 0)
@@ -241,6 +253,10 @@ namespace vLocFormsCpp {
                     if(SetThreadLocale(1049) != 0)
                         langIndex = 9;
                     return;
+                case 22:
+                    if(SetThreadLocale(1050) != 0)
+                        langIndex = 13;
+                    return;
                 case 25:
                     if(SetThreadLocale(1053) != 0)
                         langIndex = 7;
@@ -248,6 +264,10 @@ namespace vLocFormsCpp {
                 case 27:
                     if(SetThreadLocale(1055) != 0)
                         langIndex = 20;
+                    return;
+                case 32:
+                    if(SetThreadLocale(1060) != 0)
+                        langIndex = 11;
                     return;
                 case 35:
                     if(SetThreadLocale(1063) != 0)

@@ -183,7 +183,7 @@ namespace vLocFormsCpp
             s.WriteLine("<Placemark>");
             s.WriteLine("<Style>");
             s.WriteLine("<LineStyle>");
-            s.WriteLine("<color>#ffff0000</color>");
+            s.WriteLine("<color>ffff0000</color>");
             s.WriteLine("<width>3</width>");
             s.WriteLine("</LineStyle>");
             s.WriteLine("</Style>");

@@ -143,8 +143,8 @@ namespace vLocFormsCpp
             {
                 // Status, Message, Acid, Depth, Center, VB Current, Error, Depth Err, Center Err
                 VectorBarRecord r = Record as VectorBarRecord;
-                // For a non-vector-bar record colIdx stays at 7, so the SD, DM and ML columns
-                // shift left of their headers.
+                // A non-vector-bar record leaves these cells empty, and the SD, DM and ML columns
+                // still start at 16 under their headers.
                 if (r != null)
                 {
                     Module1.xlSheetWriteNumW(hSheet, xlrow, 7, r.Status, null);
@@ -158,8 +158,8 @@ namespace vLocFormsCpp
                     Module1.xlSheetWriteNumW(hSheet, xlrow, 13, ConvertLength(r.Error), null);
                     Module1.xlSheetWriteNumW(hSheet, xlrow, 14, ConvertLength(r.DepthAccuracy), null);
                     Module1.xlSheetWriteNumW(hSheet, xlrow, 15, ConvertLength(r.CentreAccuracy), null);
-                    colIdx = 16;
                 }
+                colIdx = 16;
             }
             else if (ShowAFrameInfo)
             {

@@ -292,6 +292,7 @@ namespace vLocFormsCpp
                 dialog.FileName = fileName;
                 if (dialog.ShowDialog() != DialogResult.OK)
                 {
+                    this.WebUpdateCancel();
                     return;
                 }
                 this.filePath = dialog.FileName;
@@ -757,7 +758,7 @@ namespace vLocFormsCpp
             this.authorizationRequired = false;
             try
             {
-                this.webClient.OpenRead(DownloadForm.MyLocatorUri + "session/new/");
+                this.webClient.OpenRead(DownloadForm.MyLocatorUri + "session/new/").Close();
             }
             catch (WebException exception)
             {

@@ -46,6 +46,9 @@ namespace vLocFormsCpp
 		{
 			if( components != null )
 				components.Dispose();
+			// A recording still running keeps its rows.
+			if( captureIsRunning )
+				pWrite.Close();
 		}
 
 		protected override void Dispose(bool disposing)

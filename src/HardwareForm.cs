@@ -1026,7 +1026,7 @@ namespace vLocFormsCpp {
 					},
 					new string[]
 					{
-						"Камера",
+						"Внутренний GPS",
 						"Ни один",
 						"Встроенный"
 					},

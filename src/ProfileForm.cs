@@ -496,6 +496,12 @@ namespace vLocFormsCpp {
 
 		private void checkBoxCodeEnable_CheckedChanged (object sender, EventArgs e) {
 			btnCode.Enabled = checkBoxCodeEnable.Checked;
+			Locator locator = AppScope.Instance( ).CfgLocator;
+			if ( !checkBoxCodeEnable.Checked && locator.IsConfigurable ) {
+				// back to the configured locator's own menu set
+				LocatorChanged( locator, e );
+				return;
+			}
 			// full menu
 			menuTable = locatorMenu[0];
 			AddEmptyRows( );

@@ -141,7 +141,8 @@ namespace vLocFormsCpp
 		private void dataGridView1_RowsAdded(
 			object sender, DataGridViewRowsAddedEventArgs e )
 			{
-			UpdateRowStyle( e.RowIndex );
+			for ( int rowIndex= e.RowIndex; rowIndex < e.RowIndex + e.RowCount; ++rowIndex )
+				UpdateRowStyle( rowIndex );
             }
 
 		// -------------------------------------------------------

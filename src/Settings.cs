@@ -118,7 +118,10 @@ namespace vLocFormsCpp
             }
         }
 
-        [DefaultSettingValue("")]
+        /// <summary>
+        /// 0, the default, means no language is saved yet.
+        /// </summary>
+        [DefaultSettingValue("0")]
         [UserScopedSetting]
         public int DisplayLanguage
         {

@@ -83,6 +83,7 @@ namespace vLocFormsCpp
 				// then Paint draws an empty framed placeholder.
 				validBmpData= true;
 				}
+			graphics.Dispose();
 			
 			// Text is rendered after the background and picture, so it lies on top of them.
 			RenderText();
@@ -150,6 +151,7 @@ namespace vLocFormsCpp
 					}
 				RenderImage();
 				}
+			fileDialog.Dispose();
 			}
 		
 		// -------------------------------------------------------
@@ -213,7 +215,9 @@ namespace vLocFormsCpp
 				{
 				Color newColor= colorDialog1.Color;
  				// The text box takes the same colour, so the typing area matches the rendered
- 				// background.
+ 				// background. The earlier colour's brush is released; the stock white one is shared.
+				if ( backBrush != Brushes.White )
+					backBrush.Dispose();
  				backBrush= new SolidBrush( newColor );
                 richTextBox1.BackColor= colorDialog1.Color;
 
@@ -289,6 +293,7 @@ namespace vLocFormsCpp
 			richTextBox1.SelectionFont= richTextBox1.Font;
 			dpiX= (int)g.DpiX;
 			dpiY= (int)g.DpiY;
+			g.Dispose();
             }
 		#endregion
 

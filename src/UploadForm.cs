@@ -285,7 +285,10 @@ namespace vLocFormsCpp
 	}
 	finally
 	{
-	    fileStream.Close();
+	    if(fileStream != null)
+	    {
+		fileStream.Close();
+	    }
 	}
     }
 

@@ -793,14 +793,21 @@ namespace vLocFormsCpp
       settings.DtdProcessing = DtdProcessing.Prohibit;
       settings.XmlResolver = null;
       XmlReader reader = XmlReader.Create(stream, settings);
+      // The file is read into a copy first, so a file that fails to parse leaves the rows as
+      // they were; the file is closed either way.
+      DataTable loaded = frequencyTable.Clone();
+      try {
+        loaded.ReadXml(reader);
+      } finally {
+        reader.Close();
+        stream.Close();
+      }
       // Rows are cleared first so that loaded rows replace the current rows instead of being
       // appended.
       Refill(() => {
         frequencyTable.Rows.Clear();
-        frequencyTable.ReadXml(reader);
+        frequencyTable.Merge(loaded);
       });
-      reader.Close();
-      stream.Close();
     }
   }
 
@@ -907,7 +914,8 @@ namespace vLocFormsCpp
   private void dataGridView1_RowsAdded(object sender, DataGridViewRowsAddedEventArgs e) {
     // New rows break any displayed sort order.
     SortGlyphNone();  
-    UpdateRowStyle(e.RowIndex);
+    for (Int32 rowIndex = e.RowIndex; rowIndex < e.RowIndex + e.RowCount; rowIndex++)
+      UpdateRowStyle(rowIndex);
   }
 
   /// <summary>

@@ -82,7 +82,10 @@ namespace vLocFormsCpp
 				graphics.DrawString( lines[i], fonts[i], brushes[i],
 					new RectangleF( imageRect.Left, top, imageRect.Width, heights[i] ), formats[i] );
 				top+= heights[i];
+				brushes[i].Dispose();
+				formats[i].Dispose();
 				}
+			graphics.Dispose();
 			}
 		}
 	}

@@ -159,6 +159,13 @@ namespace MyLocator2.Tests
                 rowCounts[i] = menu.RowCount;
             }
             Assert.NotEqual(rowCounts[1], rowCounts[2]);
+            // Code enabled shows the full menu set; disabled again, the locator's own set comes back.
+            grid.Rows[0].Cells[1].Value = products[1];
+            CheckBox codeEnable = Find<CheckBox>(profile);
+            codeEnable.Checked = true;
+            Assert.NotEqual(rowCounts[1], menu.RowCount);
+            codeEnable.Checked = false;
+            Assert.Equal(rowCounts[1], menu.RowCount);
         }
 
         [Fact]
