@@ -123,8 +123,8 @@ namespace vLocFormsCpp
             {
                 // Vector bar datalog version
                 VectorBarRecord vbr = Record as VectorBarRecord;
-                // A record that is not a VectorBarRecord writes none of the vector-bar columns.
-                // That row then has fewer fields than the header.
+                // A record that is not a VectorBarRecord leaves the nine vector-bar fields empty,
+                // so the row keeps the header's columns.
                 if (vbr != null)
                 {
                     // The raw status code is written first, then the message text from
@@ -175,6 +175,9 @@ namespace vLocFormsCpp
                     s.Write(sep + sDepthAccuracy);
                     s.Write(sep + sCenterAccuracy);
                 }
+                else
+                    for (int i = 0; i < 9; ++i)
+                        s.Write(sep);
             }
             else if (ShowAFrameInfo)
             {
