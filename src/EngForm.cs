@@ -3,6 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
+using System.Globalization;
 
 namespace vLocFormsCpp
 {
@@ -206,8 +207,9 @@ namespace vLocFormsCpp
 			{
                 if (captureIsRunning)
                 {
-                    // One row per report: count, bottom, top, for example "0,1.5,2.25".
-                    pWrite.WriteLine(dataCount.ToString() + "," + data[0].ToString() + "," + data[1].ToString());
+                    // One row per report: count, bottom, top, for example "0,1.5,2.25", with a decimal
+                    // point in every language so that the commas stay the only separators.
+                    pWrite.WriteLine(dataCount.ToString() + "," + data[0].ToString(CultureInfo.InvariantCulture) + "," + data[1].ToString(CultureInfo.InvariantCulture));
                     dataCount++;
 
                 }

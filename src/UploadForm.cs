@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Reflection;
 using System.IO;
+using System.Globalization;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using BaseLib;
@@ -367,12 +368,13 @@ namespace vLocFormsCpp
     void CreateFormatter()
     {
 	// FilterIndex is 1-based, so subtracting 1 maps the first filter to 0. Plain text and CSV both
-	// use the CSV formatter.
+	// use the CSV formatter. CSV takes the language's list separator, which differs from its
+	// decimal separator.
 	switch( exportFileDialog.FilterIndex - 1 )
 	{
 	case 0: // Plain Text
 	case 1: // Comma Separated Values
-	    datalogFormatter = new DatalogCsvFormatter { sep = exportFileDialog.FilterIndex == 1 ? "\t" : "," };
+	    datalogFormatter = new DatalogCsvFormatter { sep = exportFileDialog.FilterIndex == 1 ? "\t" : CultureInfo.CurrentCulture.TextInfo.ListSeparator };
 	    break;
 	case 2: // Keyhole Markup Language
 	    datalogFormatter = new DatalogKmlFormatter();
@@ -924,14 +926,13 @@ namespace vLocFormsCpp
 	{
 	    CreateFormatter();
 	    
-            AppScope scope = AppScope.Instance();
-
 	    // SD info is added for every locator except the DM2. ML info is added only for the ML2.
-	    if(scope.UsbLocator != LocatorType.vLocDM2)
+	    // The log's own locator counts, so a set opened from a file exports as it was logged.
+	    if(LogLocator != LocatorType.vLocDM2)
 	    {
 		datalogFormatter.ShowSdInfo = true;
 		
-		if(scope.UsbLocator == LocatorType.vLocML2)
+		if(LogLocator == LocatorType.vLocML2)
 		{
 		    datalogFormatter.ShowMlInfo = true;
 		}

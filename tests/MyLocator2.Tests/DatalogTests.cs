@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
@@ -92,6 +93,7 @@ namespace MyLocator2.Tests
         public void LocateLogExportsAsTextAndCsv()
         {
             UploadForm form = OpenSet(LocatorType.vLocML2);
+            AppScope.Instance().UsbLocator.Value = LocatorType.None; // the ML2 set's columns with no locator connected
             Click(form, "btnLocateLogExport_Click", Path.Combine(dir, "locate.csv"), 2, "MetresSelect", "UTCSelect", "UKDate");
             Click(form, "btnLocateLogExport_Click", Path.Combine(dir, "locate.txt"), 1, "FeetSelect");
             string[] csv = File.ReadAllLines(Path.Combine(dir, "locate.csv"));
@@ -103,6 +105,20 @@ namespace MyLocator2.Tests
             string[] txt = File.ReadAllLines(Path.Combine(dir, "locate.txt"));
             Assert.StartsWith("Log No\tDate\tTime (UTC)\tLatitude\tLongitude\tDistance (ft)\tDepth (ft)", txt[0]);
             Assert.Equal("32.81\t4.10", string.Join("\t", txt[1].Split('\t').Skip(5).Take(2)));
+            // With a decimal comma the CSV separates by the language's list separator.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Click(form, "btnLocateLogExport_Click", Path.Combine(dir, "locate-de.csv"), 2, "MetresSelect");
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            string[] de = File.ReadAllLines(Path.Combine(dir, "locate-de.csv"));
+            Assert.Equal(new[] { "Distance (m)", "Depth (m)" }, de[0].Split(';').Skip(5).Take(2));
+            Assert.Equal(new[] { "10,00", "1,25" }, de[1].Split(';').Skip(5).Take(2));
         }
 
         [Fact]
