@@ -497,8 +497,8 @@ namespace vLocFormsCpp {
 		private void checkBoxCodeEnable_CheckedChanged (object sender, EventArgs e) {
 			btnCode.Enabled = checkBoxCodeEnable.Checked;
 			Locator locator = AppScope.Instance( ).CfgLocator;
-			if ( !checkBoxCodeEnable.Checked && locator.IsConfigurable ) {
-				// back to the configured locator's own menu set
+			if ( locator.IsConfigurable ) {
+				// LocatorChanged picks the full menu while code is enabled, else the locator's own
 				LocatorChanged( locator, e );
 				return;
 			}
