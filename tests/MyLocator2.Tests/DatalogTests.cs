@@ -71,6 +71,12 @@ namespace MyLocator2.Tests
                 fd.FileName = file;
                 fd.FilterIndex = filter;
             }
+            return Accepting(() => typeof(UploadForm).GetMethod(button, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty }));
+        }
+
+        // Runs action while a timer accepts the dialog it opens; gives that dialog's title.
+        internal static string Accepting(Action action)
+        {
             string title = null;
             Timer timer = new Timer { Interval = 300 };
             timer.Tick += (s, e) =>
@@ -82,9 +88,24 @@ namespace MyLocator2.Tests
                 ((IButtonControl)dialog.AcceptButton).PerformClick();
             };
             timer.Start();
-            typeof(UploadForm).GetMethod(button, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+            action();
             timer.Dispose();
             return title;
+        }
+
+        // Runs action in a language that writes a decimal comma.
+        internal static void InGerman(Action action)
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                action();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         static string Count(UploadForm form, string box) => form.Controls.Find(box, true)[0].Text;
@@ -106,16 +127,7 @@ namespace MyLocator2.Tests
             Assert.StartsWith("Log No\tDate\tTime (UTC)\tLatitude\tLongitude\tDistance (ft)\tDepth (ft)", txt[0]);
             Assert.Equal("32.81\t4.10", string.Join("\t", txt[1].Split('\t').Skip(5).Take(2)));
             // With a decimal comma the CSV separates by the language's list separator.
-            CultureInfo culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-            try
-            {
-                Click(form, "btnLocateLogExport_Click", Path.Combine(dir, "locate-de.csv"), 2, "MetresSelect");
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = culture;
-            }
+            InGerman(() => Click(form, "btnLocateLogExport_Click", Path.Combine(dir, "locate-de.csv"), 2, "MetresSelect"));
             string[] de = File.ReadAllLines(Path.Combine(dir, "locate-de.csv"));
             Assert.Equal(new[] { "Distance (m)", "Depth (m)" }, de[0].Split(';').Skip(5).Take(2));
             Assert.Equal(new[] { "10,00", "1,25" }, de[1].Split(';').Skip(5).Take(2));

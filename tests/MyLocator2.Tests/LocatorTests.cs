@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -118,22 +117,12 @@ namespace MyLocator2.Tests
             // Recorded to a file, with decimal points in a language that writes a decimal comma.
             string file = Path.Combine(folder, "recorded.csv");
             ((SaveFileDialog)typeof(EngForm).GetField("saveFileDialog1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(engForm)).FileName = file;
-            System.Windows.Forms.Timer accept = new System.Windows.Forms.Timer { Interval = 300 };
-            accept.Tick += (s, e) => ((IButtonControl)Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal)?.AcceptButton)?.PerformClick();
-            accept.Start();
-            Click(engForm, "btnStartCapture_Click");
-            accept.Dispose();
-            CultureInfo culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-            try
+            DatalogTests.Accepting(() => Click(engForm, "btnStartCapture_Click"));
+            DatalogTests.InGerman(() =>
             {
                 Click(engForm, "btnStart_Click");
                 Until(() => !engForm.Busy);
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = culture;
-            }
+            });
             Click(engForm, "btnStopCapture_Click");
             Assert.Equal(new[] { "0,1.5,2.25", "1,3,4.5" }, File.ReadAllLines(file));
         }
