@@ -27,8 +27,8 @@ namespace vLocFormsCpp {
         /// <summary>
         /// Calls subscribers on the caller's thread; a null field means there are none.
         /// </summary>
-        protected void raise_FileDirtyChanged(object value0, System.EventArgs value1) {
-            if (fileDirtyChanged != null) fileDirtyChanged(value0, value1);
+        protected void raise_FileDirtyChanged(object sender, System.EventArgs e) {
+            if (fileDirtyChanged != null) fileDirtyChanged(sender, e);
         }
 
         /// <summary>
@@ -69,21 +69,17 @@ namespace vLocFormsCpp {
             // therefore starts from index 0 and LCID 1033.
             langIndex = 0;
             langId = 1033;
-            int temp1;
-            temp1 = Settings.Instance().DisplayLanguage;
-            GetLangidFormConfig(temp1);
+            GetLangidFormConfig(Settings.Instance().DisplayLanguage);
         }
 
-        private void GetSystemDafaultLangid() {
-            int temp1;
+        private void GetSystemDefaultLangIndex() {
             ushort uiLanguage = GetUserDefaultUILanguage();
-            temp1 = uiLanguage;
             // Exact UI language codes are matched first. Codes up to 0x804 are read as an offset
             // from 0x404, so 0x404 gives case 0 and 0x41F gives case 27. Codes below 0x404 give a
             // negative offset and drop through to the primary-language match below.
-            if(temp1 <= 0x804)
-                if(temp1 != 0x804)
-                    switch(temp1 - 0x404) {
+            if(uiLanguage <= 0x804)
+                if(uiLanguage != 0x804)
+                    switch(uiLanguage - 0x404) {
                         case 0:
                             langIndex = 16;
                             return;
@@ -161,7 +157,7 @@ namespace vLocFormsCpp {
                     return;
                 }
             else
-                switch(temp1) {
+                switch(uiLanguage) {
                     case 0x816:
                         langIndex = 24;
                         return;
@@ -391,18 +387,18 @@ namespace vLocFormsCpp {
                     // Values that are unset or unsupported fall back to the system UI language.
                     // langId is then rebuilt from the chosen index, so the two fields stay a
                     // matching pair.
-                    GetSystemDafaultLangid();
+                    GetSystemDefaultLangIndex();
                     LangIndexToLangId(langIndex);
                     break;
             }
         }
 
         private unsafe void FreeResourceLibrary() {
-            void* lpLibFileName;
+            void* hLibModule;
 
-            lpLibFileName = resHandle;
-            if(lpLibFileName != (void*)0)
-                FreeLibrary(lpLibFileName);
+            hLibModule = resHandle;
+            if(hLibModule != (void*)0)
+                FreeLibrary(hLibModule);
         }
 
         public static AppScope Instance() {
@@ -548,8 +544,8 @@ namespace vLocFormsCpp {
             }
         }
 
-        protected void raise_AdvancedFeaturesChanged(object value0, System.EventArgs value1) {
-            if (advancedFeaturesChanged != null) advancedFeaturesChanged(value0, value1);
+        protected void raise_AdvancedFeaturesChanged(object sender, System.EventArgs e) {
+            if (advancedFeaturesChanged != null) advancedFeaturesChanged(sender, e);
         }
 
         private bool advancedFeatures;
@@ -576,12 +572,12 @@ namespace vLocFormsCpp {
         /// resHandle keeps its value afterwards.
         /// </summary>
         protected unsafe virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing) {
-            void* lpLibFileName;
+            void* hLibModule;
 
             if(disposing) {
-                lpLibFileName = resHandle;
-                if(lpLibFileName != (void*)0)
-                    FreeLibrary(lpLibFileName);
+                hLibModule = resHandle;
+                if(hLibModule != (void*)0)
+                    FreeLibrary(hLibModule);
                 return;
             }
         }
