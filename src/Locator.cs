@@ -17,12 +17,12 @@ namespace vLocFormsCpp
         /// Copying the delegate first means a handler removed on another thread cannot null it
         /// between the check and the call.
         /// </summary>
-        protected void raise_Changed(object value0, EventArgs value1)
+        protected void raise_Changed(object sender, EventArgs e)
         {
             EventHandler evnt = Changed;
             if (evnt != null)
             {
-                evnt(value0, value1);
+                evnt(sender, e);
             }
         }
 
@@ -62,9 +62,9 @@ namespace vLocFormsCpp
         /// </summary>
         public unsafe LocatorType op_Assign(LocatorType* newValue)
         {
-            if (value != *(LocatorType*)newValue)
+            if (value != *newValue)
             {
-                value = *(LocatorType*)newValue;
+                value = *newValue;
                 EventHandler evnt = Changed;
                 if (evnt != null)
                 {
@@ -72,7 +72,7 @@ namespace vLocFormsCpp
                 }
             }
 
-            return *(LocatorType*)newValue;
+            return *newValue;
         }
 
         public void Connect(ushort pid)
@@ -120,7 +120,7 @@ namespace vLocFormsCpp
 
         public override string ToString()
         {
-            return ((LocatorType)value).ToString();
+            return value.ToString();
         }
 
         public bool IsConfigurable
