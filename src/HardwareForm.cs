@@ -126,7 +126,6 @@ namespace vLocFormsCpp {
 		
 		private void InitializeComponent()
 		{
-			DataGridViewColumn[] dataGridViewColumns;
 			Container container = new Container();
 			this.components = container;
 			this.dataGridView1 = new AttributeValueDGV(container);
@@ -134,37 +133,31 @@ namespace vLocFormsCpp {
 			this.Setup = new DataGridViewComboBoxColumn();
 			((ISupportInitialize)this.dataGridView1).BeginInit();
 			this.SuspendLayout();
-			 ((DataGridView)this.dataGridView1).AllowUserToAddRows = false;
-			 ((DataGridView)this.dataGridView1).AllowUserToDeleteRows = false;
-			 ((DataGridView)this.dataGridView1).ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-			dataGridViewColumns = new DataGridViewColumn[2];
-			dataGridViewColumns[0] = this.Item;
-			dataGridViewColumns[1] = this.Setup;
-			 ((DataGridView)this.dataGridView1).Columns.AddRange(dataGridViewColumns);
-			 ((Control)this.dataGridView1).Dock = DockStyle.Fill;
-			Point point = new Point(0, 0);
-			 ((Control)this.dataGridView1).Location = point;
-			 ((Control)this.dataGridView1).Name = "dataGridView1";
-			 ((DataGridView)this.dataGridView1).RowTemplate.Height = 24;
-			Size size = new Size(430, 300);
-			 ((Control)this.dataGridView1).Size = size;
-			 ((Control)this.dataGridView1).TabIndex = 1;
-			 ((DataGridView)this.dataGridView1).CellValueChanged += new DataGridViewCellEventHandler(this.dataGridView1_CellValueChanged);
-			 ((DataGridView)this.dataGridView1).CurrentCellDirtyStateChanged += new EventHandler(this.dataGridView1_CurrentCellDirtyStateChanged);
+			this.dataGridView1.AllowUserToAddRows = false;
+			this.dataGridView1.AllowUserToDeleteRows = false;
+			this.dataGridView1.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+			this.dataGridView1.Columns.AddRange(new DataGridViewColumn[] { this.Item, this.Setup });
+			this.dataGridView1.Dock = DockStyle.Fill;
+			this.dataGridView1.Location = new Point(0, 0);
+			this.dataGridView1.Name = "dataGridView1";
+			this.dataGridView1.RowTemplate.Height = 24;
+			this.dataGridView1.Size = new Size(430, 300);
+			this.dataGridView1.TabIndex = 1;
+			this.dataGridView1.CellValueChanged += new DataGridViewCellEventHandler(this.dataGridView1_CellValueChanged);
+			this.dataGridView1.CurrentCellDirtyStateChanged += new EventHandler(this.dataGridView1_CurrentCellDirtyStateChanged);
 			this.Item.HeaderText = "Item";
 			this.Item.Name = "Item";
-			 ((DataGridViewColumn)this.Item).ReadOnly = true;
+			this.Item.ReadOnly = true;
 			this.Item.SortMode = DataGridViewColumnSortMode.NotSortable;
 			this.Item.Width = 180;
 			this.Setup.HeaderText = "Setup";
 			this.Setup.Name = "Setup";
 			this.Setup.Width = 180;
 			this.AutoScaleMode = AutoScaleMode.None;
-			Size size2 = new Size(430, 300);
-			this.ClientSize = size2;
+			this.ClientSize = new Size(430, 300);
 			base.Controls.Add(this.dataGridView1);
 			base.Name = "HardwareForm";
-			((Form)this).Text = "HardwareForm";
+			this.Text = "HardwareForm";
 			((ISupportInitialize)this.dataGridView1).EndInit();
 			this.ResumeLayout(false);
 		}
@@ -181,7 +174,7 @@ namespace vLocFormsCpp {
 			// that second call from committing again or marking the file dirty again.
 			if (this.dataGridView1.IsCurrentCellDirty)
 			{
-				((DataGridView)this.dataGridView1).CommitEdit(DataGridViewDataErrorContexts.Commit);
+				this.dataGridView1.CommitEdit(DataGridViewDataErrorContexts.Commit);
 				// Any edit in this grid marks the configuration file as changed, whether or not
 				// the value really differs.
 				AppScope.Instance().FileDirty = true;
@@ -224,7 +217,7 @@ namespace vLocFormsCpp {
 			// numbers are resource ids.
 			this.Item.HeaderText = AppScope.Instance().GetStringText(AppScope.Instance().langId, 1121);
 			this.Setup.HeaderText = AppScope.Instance().GetStringText(AppScope.Instance().langId, 1122);
-			((Control)this).Text = AppScope.Instance().GetStringText(AppScope.Instance().langId, 1123);
+			this.Text = AppScope.Instance().GetStringText(AppScope.Instance().langId, 1123);
 			this.ResumeLayout(false);
 			// ResumeLayout(false) skips the pending layout, so the layout is forced explicitly
 			// here.
