@@ -16,7 +16,7 @@ namespace vLocFormsCpp {
 		{
 			// Set only once every construction step has finished. If any step throws, the finally
 			// block disposes the half-built form instead of leaving it with live components.
-			bool flag = false;
+			bool constructed = false;
 			try
 			{
 				// This must run before SetMuiUI, which writes to the Item and Setup columns that
@@ -32,13 +32,13 @@ namespace vLocFormsCpp {
 				// index is outside valueOptions, this throws, and the finally block disposes the
 				// form.
 				this.dataGridView1.AddRows(HardwareForm.valueOptions[appScope.langIndex]);
-				flag = true;
+				constructed = true;
 			}
 			finally
 			{
 				// Reached only when an exception escaped the try block. The exception still
 				// propagates after the dispose.
-				if (!flag)
+				if (!constructed)
 				{
 					base.Dispose(true);
 				}
@@ -104,23 +104,23 @@ namespace vLocFormsCpp {
 		{
 			// This throws if 64 + maxLen + 1 exceeds 8192, or if maxLen is negative. Bytes above
 			// 0x7F decode as '?'.
-			string @string = System.Text.Encoding.ASCII.GetString(this.dataArray, 64, maxLen + 1);
-			int num;
+			string stored = System.Text.Encoding.ASCII.GetString(this.dataArray, 64, maxLen + 1);
+			int length;
 			// The string is cut at the first zero only when that zero is past index 0. If the
-			// first byte is zero, or no zero appears in the bytes read, num stays 0 and the result
+			// first byte is zero, or no zero appears in the bytes read, length stays 0 and the result
 			// is an empty string. So a serial that fills all maxLen + 1 bytes with no terminator
 			// reads back as empty, not truncated.
-			if (@string.IndexOf('\0') > 0)
+			if (stored.IndexOf('\0') > 0)
 			{
-				num = @string.IndexOf('\0');
+				length = stored.IndexOf('\0');
 			}
 			else
 			{
-				num = 0;
+				length = 0;
 			}
-			// Remove(num) drops the terminator and everything after it. For example, "AB12\0xyz"
+			// Remove(length) drops the terminator and everything after it. For example, "AB12\0xyz"
 			// becomes "AB12".
-			return @string.Remove(num);
+			return stored.Remove(length);
 		}
 
 		
