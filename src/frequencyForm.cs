@@ -149,7 +149,7 @@ namespace vLocFormsCpp
     UInt32[] toneModes = new UInt32[3] { 0, 1, 5 };
     Object toneMode = PassiveMode.Items[Array.IndexOf(toneModes, value) + 1];
     // Flags that stay null go into the row as DBNull, which GetCheckBoxData reads as false.
-    ValueType UserEnabled = null, UserSelected = null, Enabled = null, Selected = null, SuppressDisplay = null,
+    ValueType UserEnabled = null, UserSelected = null, SD1 = null, SD2 = null, SignalSelect = null,
               FaultFind8K = null, FaultFind = null, MilliHertz = null, LoTrack = null;
 
     // Bit 31 and bit 0 are active-high, so a set bit means checked. They are read before the
@@ -163,11 +163,11 @@ namespace vLocFormsCpp
     // UserSelected and also turns on every inverted flag.
     status = ~status;
     if ((status & 0x2) != 0)
-      Enabled = true;
+      SD1 = true;
     if ((status & 0x4) != 0)
-      Selected = true;
+      SD2 = true;
     if ((status & 0x100) != 0)
-      SuppressDisplay = true;
+      SignalSelect = true;
     if ((status & 0x200) != 0)
       FaultFind8K = true;
     if ((status & 0x400) != 0)
@@ -194,7 +194,7 @@ namespace vLocFormsCpp
       UserEnabled, UserSelected, 
       toneMode,
       value,
-      UserEnabled, UserSelected, Enabled, Selected, SuppressDisplay, FaultFind8K, FaultFind, MilliHertz, LoTrack,
+      UserEnabled, UserSelected, SD1, SD2, SignalSelect, FaultFind8K, FaultFind, MilliHertz, LoTrack,
       bandwidth,
       display
     };
