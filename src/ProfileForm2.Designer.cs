@@ -105,11 +105,11 @@ namespace vLocFormsCpp
 			{
 			if ( (e.RowIndex >= 0) && (e.RowIndex < dataView1.Count) )
 				{
-				int disabledColumnIndex= frequencyTable.Columns.IndexOf( "UserEnabled" );
+				int enabledColumnIndex= frequencyTable.Columns.IndexOf( "UserEnabled" );
 				int selectedColumnIndex= frequencyTable.Columns.IndexOf( "UserSelected" );
 				DataRowView row= dataView1[e.RowIndex];
-				if ( e.ColumnIndex == disabledColumnIndex )
-					row[selectedColumnIndex]= row[disabledColumnIndex];
+				if ( e.ColumnIndex == enabledColumnIndex )
+					row[selectedColumnIndex]= row[enabledColumnIndex];
 				else if ( e.ColumnIndex == selectedColumnIndex )
 					row["Selected"]= row[selectedColumnIndex];
 				UpdateRowStyle( e.RowIndex );
