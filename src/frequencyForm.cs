@@ -114,8 +114,7 @@ namespace vLocFormsCpp
     // English only and the last item shows every language.
     listBoxViewLanguages.Items.Add("English only");
     for (columnIndex = frequencyTable.Columns.IndexOf("EN") + 1; columnIndex < dataGridView1.ColumnCount; columnIndex++) {
-      String languageName = dataGridView1.Columns[columnIndex].HeaderText;
-      listBoxViewLanguages.Items.Add(languageName);
+      listBoxViewLanguages.Items.Add(dataGridView1.Columns[columnIndex].HeaderText);
     }
     listBoxViewLanguages.Items.Add("All");
     listBoxViewLanguages.SelectedIndex = 0;
@@ -134,8 +133,7 @@ namespace vLocFormsCpp
   /// Returns null when the English cell is DBNull. i must be a valid row index.
   /// </summary>
   public String GetFrequencyName(UInt16 i) {
-    UInt16 EnListIndex = (UInt16)frequencyTable.Columns.IndexOf("EN");
-    return frequencyTable.Rows[i][EnListIndex] as String;
+    return frequencyTable.Rows[i][frequencyTable.Columns.IndexOf("EN")] as String;
   }
 
   /// <summary>
@@ -998,9 +996,8 @@ namespace vLocFormsCpp
     this.UserSelected.HeaderText = scope.GetStringText(scope.langId, 1091 /*"On f-Key"*/);
     this.PassiveMode.HeaderText = scope.GetStringText(scope.langId, 1090 /*"Passive"*/);
     // add to passive mode menu
-    Object[] PassiveModeMenu = new Object[] { "", scope.GetStringText(scope.langId, 1201), 
-    scope.GetStringText(scope.langId, 1202), scope.GetStringText(scope.langId, 1203) };
-    this.PassiveMode.Items.AddRange(PassiveModeMenu);
+    this.PassiveMode.Items.AddRange(new Object[] { "", scope.GetStringText(scope.langId, 1201), 
+    scope.GetStringText(scope.langId, 1202), scope.GetStringText(scope.langId, 1203) });
 
     this.Frequency.HeaderText = scope.GetStringText(scope.langId, 1200 /*"Frequency"*/);
     this.Enabled.HeaderText = scope.GetStringText(scope.langId, 1089 /*"On Menu"*/);
@@ -1011,9 +1008,8 @@ namespace vLocFormsCpp
     this.LoTrack.HeaderText = scope.GetStringText(scope.langId, 1095 /*"LO Track"*/);
     this.Bandwidth.HeaderText = scope.GetStringText(scope.langId, 1096 /*"Bandwidth"*/);
     // add to bandwidth menu
-    Object[] BandwidthMenu = new Object[] { "", scope.GetStringText(scope.langId, 1097), 
-    scope.GetStringText(scope.langId, 1098), scope.GetStringText(scope.langId, 1099) };
-    Bandwidth.Items.AddRange(BandwidthMenu);
+    Bandwidth.Items.AddRange(new Object[] { "", scope.GetStringText(scope.langId, 1097), 
+    scope.GetStringText(scope.langId, 1098), scope.GetStringText(scope.langId, 1099) });
 
 
     // Each languageOptions row is indexed by scope.langIndex and has one name per language column,
