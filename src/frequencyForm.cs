@@ -897,15 +897,14 @@ namespace vLocFormsCpp
 
   private void dataGridView1_ColumnHeaderMouseClick(object sender,
                           DataGridViewCellMouseEventArgs e) {
-    int columnIndex = e.ColumnIndex;
-    DataGridViewColumn Column = dataGridView1.Columns["Frequency"];
-    if (columnIndex == Column.Index) {
+    DataGridViewColumn frequencyColumn = dataGridView1.Columns["Frequency"];
+    if (e.ColumnIndex == frequencyColumn.Index) {
       // The order toggles between ascending and descending. From None, the first click sorts
       // ascending.
-      SortOrder order = (Column.HeaderCell.SortGlyphDirection != SortOrder.Ascending) ?
+      SortOrder order = (frequencyColumn.HeaderCell.SortGlyphDirection != SortOrder.Ascending) ?
                          SortOrder.Ascending : SortOrder.Descending;
       Refill(() => SortFrequencyTable(order));
-      Column.HeaderCell.SortGlyphDirection = order;
+      frequencyColumn.HeaderCell.SortGlyphDirection = order;
     }
   }
 
