@@ -80,7 +80,7 @@ namespace vLocFormsCpp
         public System.Int32 VBcentre;
         public System.Int32 VBcurrent;
         public System.Int32 VBerror;
-        public System.Int32 VBdepthacuracy;
+        public System.Int32 VBdepthaccuracy;
         public System.Int32 VBcentreaccuracy;
         public Int32 Longitude;
         public Int32 Latitude;
@@ -98,7 +98,7 @@ namespace vLocFormsCpp
     {
         public LatLong(int msArc)
         {
-            dValue = (System.Double)msArc / 3600000.0;
+            dValue = msArc / 3600000.0;
             // The absolute milliseconds are stored as a DateTime tick count (1 ms = 10,000 ticks).
             // The date and time parts then split it into degrees, minutes, seconds and
             // milliseconds.
@@ -134,8 +134,7 @@ namespace vLocFormsCpp
                 // degrees. For example, 51.5° is day 3, hour 3 = 51°. This holds up to 180°, which
                 // falls on day 8.
                 int dayDegrees = (tValue.Day * 24) - 24;
-                int hourDegrees = tValue.Hour;
-                return hourDegrees + dayDegrees;
+                return tValue.Hour + dayDegrees;
             }
         }
         public int Minute
@@ -182,19 +181,16 @@ namespace vLocFormsCpp
         }
         private string ToUnsignedString()
         {
-            object[] ary = new object[4];
+            object[] args = new object[4];
             int dayDegrees = (tValue.Day * 24) - 24;
             int degrees = tValue.Hour + dayDegrees;
-            ary.SetValue((object)degrees, 0);
-            int minute = tValue.Minute;
-            ary.SetValue((object)minute, 1);
-            int second = tValue.Second;
-            ary.SetValue((object)second, 2);
-            int millisecond = tValue.Millisecond;
-            ary.SetValue((object)millisecond, 3);
+            args.SetValue(degrees, 0);
+            args.SetValue(tValue.Minute, 1);
+            args.SetValue(tValue.Second, 2);
+            args.SetValue(tValue.Millisecond, 3);
             // For example, 51.5° formats as 51°30'0.000" and the milliseconds are always padded to
             // three digits. The sign is dropped here. Callers add "-" or a hemisphere letter.
-            return string.Format("{0}°{1}'{2}.{3:D3}\"", ary);
+            return string.Format("{0}°{1}'{2}.{3:D3}\"", args);
         }
         private double dValue;
         private DateTime tValue;
@@ -322,7 +318,7 @@ namespace vLocFormsCpp
             get
             {
                 // Depth is stored in millimetres. For example, 1250 gives 1.25 m.
-                return ((double)logData.Depth / 1000.0);
+                return logData.Depth / 1000.0;
             }
         }
         public double Current
@@ -330,7 +326,7 @@ namespace vLocFormsCpp
             get
             {
                 // Current is stored in microamps. For example, 1500 gives 0.0015 A.
-                return ((double)logData.Current / 1000000.0);
+                return logData.Current / 1000000.0;
             }
         }
         public uint Frequency
@@ -576,7 +572,7 @@ namespace vLocFormsCpp
         {
             get
             {
-                return ((double)vbData.VBcentre / 1000.0);
+                return vbData.VBcentre / 1000.0;
             }
         }
         public double VbCurrent
@@ -585,28 +581,28 @@ namespace vLocFormsCpp
             {
                 // Vector-bar current is stored in units of 0.1 mA, unlike the microamps in
                 // DatalogRecord.Current.
-                return ((double)vbData.VBcurrent / 10000.0);
+                return vbData.VBcurrent / 10000.0;
             }
         }
         public double Error
         {
             get
             {
-                return ((double)vbData.VBerror / 1000.0);
+                return vbData.VBerror / 1000.0;
             }
         }
         public double DepthAccuracy
         {
             get
             {
-                return ((double)vbData.VBdepthacuracy / 1000.0);
+                return vbData.VBdepthaccuracy / 1000.0;
             }
         }
         public double CentreAccuracy
         {
             get
             {
-                return ((double)vbData.VBcentreaccuracy / 1000.0);
+                return vbData.VBcentreaccuracy / 1000.0;
             }
         }
         public override unsafe void Import(byte[] data, int offset)
@@ -688,8 +684,7 @@ namespace vLocFormsCpp
         {
             // Only records kept in the list are exported. Deleted and unprogrammed entries are not
             // written back.
-            int Size = RecordList.Count * DataSize;
-            byte[] dataArray = new byte[Size];
+            byte[] dataArray = new byte[RecordList.Count * DataSize];
             for (int i = 0; i < RecordList.Count; ++i)
             {
                 RecordList[i].Export(dataArray, i * DataSize);
