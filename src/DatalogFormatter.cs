@@ -77,13 +77,13 @@ namespace vLocFormsCpp
             else
             {
                 // Variables or Normal datalog
-                string sCurrentUnits;
+                string sDepthUnits;
                 if (LengthUnitsMetres)
-                    sCurrentUnits = "m";
+                    sDepthUnits = "m";
                 else
-                    sCurrentUnits = "ft";
+                    sDepthUnits = "ft";
 
-                sData += String.Format("; Depth ({0}); Current (A); Frequency (Hz); Mode", sCurrentUnits);
+                sData += String.Format("; Depth ({0}); Current (A); Frequency (Hz); Mode", sDepthUnits);
             }
             // Show extra datalog header columns only if requested
             if (ShowSdInfo)
@@ -106,8 +106,7 @@ namespace vLocFormsCpp
         protected override void WriteRecord()
         {
             // Log numbers start at 1. Record 0 is written as "1".
-            int recordCount = RecordIndex + 1;
-            s.Write(recordCount.ToString());
+            s.Write((RecordIndex + 1).ToString());
             s.Write(sep + GetDateStr());
             s.Write(sep + GetTimeStr());
             s.Write(sep + Record.Latitude.ToLatitudeString());
@@ -181,13 +180,11 @@ namespace vLocFormsCpp
             }
             else if (ShowAFrameInfo)
             {
-                int dbuV = Record.AFrameDbMicrovolt;
-                s.Write(sep + dbuV.ToString());
-                s.Write(sep + (AFrameDirectionType)Record.AFrameDirection);
-                DmFrequencyType freq = Record.DmFrequency;
+                s.Write(sep + Record.AFrameDbMicrovolt.ToString());
+                s.Write(sep + Record.AFrameDirection);
                 // In this column set the frequency comes from DmFrequency, which reads the same
                 // Reading3 field as AFrameFrequency.
-                s.Write(sep + freq.ToString());
+                s.Write(sep + Record.DmFrequency.ToString());
             }
             else
             {
@@ -196,24 +193,22 @@ namespace vLocFormsCpp
                 s.Write(sep + GetCurrentStr());
                 // Frequency is written unformatted, as its integer value.
                 s.Write(sep + Record.Frequency);
-                s.Write(sep + (AntennaModeType)Record.AntennaMode);
+                s.Write(sep + Record.AntennaMode);
             }
             // Show extra datalog columns on request
             if (ShowSdInfo)
             {
-                s.Write(sep + (SignalDirectionType)Record.SignalDirection);
+                s.Write(sep + Record.SignalDirection);
             }
             if (ShowDmInfo)
             {
                 s.Write(sep + String.Format("{0:0.000}", Record.DmCurrent));
-                s.Write(sep + (DmDirectionType)Record.DmDirection);
-                DmFrequencyType freq = Record.DmFrequency;
-                s.Write(sep + freq.ToString());
+                s.Write(sep + Record.DmDirection);
+                s.Write(sep + Record.DmFrequency.ToString());
             }
             if (ShowMlInfo)
             {
-                MarkerBallType markerType = Record.MarkerType;
-                s.Write(sep + markerType.ToString());
+                s.Write(sep + Record.MarkerType.ToString());
                 s.Write(sep + String.Format("{0:0.000}", Record.MarkerSignal));
             }
 
