@@ -105,9 +105,8 @@ namespace vLocFormsCpp
             }
             else if (ShowAFrameInfo)
             {
-                int amp = Record.AFrameDbMicrovolt;
-                s.WriteLine("FF dBuV= " + amp);
-                s.WriteLine("FF Direction= " + ((AFrameDirectionType)(uint)Record.AFrameDirection).ToString());
+                s.WriteLine("FF dBuV= " + Record.AFrameDbMicrovolt);
+                s.WriteLine("FF Direction= " + Record.AFrameDirection.ToString());
                 s.WriteLine("FF Frequency= " + Record.AFrameFrequency);
                 if (Record.AFrameDirection == AFrameDirectionType.forward)
                     balloonStyle = "green";
@@ -124,12 +123,12 @@ namespace vLocFormsCpp
                     s.WriteLine(string.Format("Frequency= {0} Hz", Record.Frequency));
                 else
                     s.WriteLine(string.Format("Frequency= {0:0.000} kHz", Record.Frequency * 0.001));
-                s.WriteLine("Mode= " + ((AntennaModeType)(uint)Record.AntennaMode).ToString());
+                s.WriteLine("Mode= " + Record.AntennaMode.ToString());
             }
 
             if (ShowSdInfo)
             {
-                s.WriteLine("SD= " + ((SignalDirectionType)(uint)Record.SignalDirection).ToString());
+                s.WriteLine("SD= " + Record.SignalDirection.ToString());
                 if (Record.SignalDirection == SignalDirectionType.forward)
                     balloonStyle = "green";
                 else
@@ -140,7 +139,7 @@ namespace vLocFormsCpp
             if (ShowDmInfo)
             {
                 s.WriteLine(string.Format("DM Current= {0:0.000} A", Record.DmCurrent));
-                s.WriteLine("DM Direction= " + ((DmDirectionType)(uint)Record.DmDirection).ToString());
+                s.WriteLine("DM Direction= " + Record.DmDirection.ToString());
                 s.WriteLine("DM Frequency= " + Record.DmFrequency);
                 if (Record.DmDirection == DmDirectionType.forward)
                     balloonStyle = "green";
@@ -169,7 +168,7 @@ namespace vLocFormsCpp
         {
             s.WriteLine(string.Format("<Style id=\"{0}\">", styleId));
             s.WriteLine("<IconStyle>");
-            s.WriteLine(string.Format("<color>{0:x8}</color>", unchecked((uint)argbColor)));
+            s.WriteLine(string.Format("<color>{0:x8}</color>", argbColor));
             s.WriteLine("<scale>0.8</scale>");
             s.WriteLine("<Icon>");
             s.WriteLine("<href>http://maps.google.com/mapfiles/kml/shapes/placemark_circle.png</href>");

@@ -165,7 +165,7 @@ namespace vLocFormsCpp
             {
                 // FF dBuV, FF Direction, FF Frequency
                 Module1.xlSheetWriteNumW(hSheet, xlrow, 7, Record.AFrameDbMicrovolt, null);
-                xlSheetWriteStrW(hSheet, xlrow, 8, ((AFrameDirectionType)(uint)Record.AFrameDirection).ToString(), null);
+                xlSheetWriteStrW(hSheet, xlrow, 8, Record.AFrameDirection.ToString(), null);
                 xlSheetWriteStrW(hSheet, xlrow, 9, Record.AFrameFrequency.ToString(), null);
                 colIdx = 10;
             }
@@ -177,14 +177,14 @@ namespace vLocFormsCpp
                 // The frequency is always written in Hz here, unlike the KML output, which
                 // switches to kHz at 1000.
                 Module1.xlSheetWriteNumW(hSheet, xlrow, 9, Record.Frequency, null);
-                xlSheetWriteStrW(hSheet, xlrow, 10, ((AntennaModeType)(uint)Record.AntennaMode).ToString(), null);
+                xlSheetWriteStrW(hSheet, xlrow, 10, Record.AntennaMode.ToString(), null);
                 colIdx = 11;
             }
 
             if (ShowSdInfo)
             {
                 // SD
-                xlSheetWriteStrW(hSheet, xlrow, (ushort)colIdx, ((SignalDirectionType)(uint)Record.SignalDirection).ToString(), null);
+                xlSheetWriteStrW(hSheet, xlrow, (ushort)colIdx, Record.SignalDirection.ToString(), null);
                 ++colIdx;
             }
             if (ShowDmInfo)
@@ -192,7 +192,7 @@ namespace vLocFormsCpp
                 // DM Current, DM Direction, DM Frequency
                 Module1.xlSheetWriteNumW(hSheet, xlrow, (ushort)colIdx, Record.DmCurrent, null);
                 ++colIdx;
-                xlSheetWriteStrW(hSheet, xlrow, (ushort)colIdx, ((DmDirectionType)(uint)Record.DmDirection).ToString(), null);
+                xlSheetWriteStrW(hSheet, xlrow, (ushort)colIdx, Record.DmDirection.ToString(), null);
                 ++colIdx;
                 xlSheetWriteStrW(hSheet, xlrow, (ushort)colIdx, Record.DmFrequency.ToString(), null);
                 ++colIdx;
