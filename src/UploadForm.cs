@@ -8,8 +8,6 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using BaseLib;
 
-using LOCATOR_PARAMS = System.UInt32;
-
 namespace vLocFormsCpp
 {
     /// <summary>
@@ -100,12 +98,9 @@ namespace vLocFormsCpp
         {
             InitializeComponent();
             SetMuiUI();            
-            bool metresSelected;
-            Byte feetSelected;
 
             UTCSelect.Checked = Settings.Instance().UploadUtcSelect;
-            Byte localSelected = (byte)(UTCSelect.Checked == true ? 0 : 1);
-            LocalSelect.Checked = localSelected == 1;
+            LocalSelect.Checked = !UTCSelect.Checked;
 
             // The DM and Vector Bar panels are never visible together, so the Vector Bar panel
             // shares the DM panel's slot.
@@ -113,10 +108,8 @@ namespace vLocFormsCpp
 
             DateFormat = (DatalogDateFormat)Settings.Instance().UploadDateFormat;
 		
-            metresSelected = Settings.Instance().UploadMetresSelect;
-            MetresSelect.Checked = metresSelected;
-            feetSelected = (Byte)(MetresSelect.Checked == true ? 0 : 1);
-            FeetSelect.Checked = feetSelected == 1;
+            MetresSelect.Checked = Settings.Instance().UploadMetresSelect;
+            FeetSelect.Checked = !MetresSelect.Checked;
 
             // One 0x10000-byte (65536) buffer is reused for every log upload.
             dataArray = new byte[0x10000];
@@ -155,11 +148,9 @@ namespace vLocFormsCpp
     override
     protected void OnPlugged()
     {
-        AppScope scope = AppScope.Instance();
-
         // The locator type is copied before the import so UpdateUI shows the right panels for this
         // device.
-        LogLocator.Value = scope.UsbLocator.Value;
+        LogLocator.Value = AppScope.Instance().UsbLocator.Value;
 
         ImportDatalogSet();
     }
@@ -170,11 +161,11 @@ namespace vLocFormsCpp
         UpdateUI();
     }
 
-    protected unsafe void UpdateUI()
+    protected void UpdateUI()
     {
 	// A handle of -1 means no device is connected. Preview and export still work on loaded data,
 	// but erasing needs the device.
-	Boolean loggingSupported = UsbHandle == (IntPtr) (-1) ? false : true;
+	Boolean deviceConnected = UsbHandle != -1;
 	Boolean DM = LogLocator == LocatorType.vLocDM2;
 	Boolean VB = LogLocator == LocatorType.vLocVB;
 
@@ -192,25 +183,25 @@ namespace vLocFormsCpp
 	btnAFramePreview.Enabled = AfDatalog.Count > 0;
 	btnAFrameExport.Enabled = AfDatalog.Count > 0;
 	// Erase is offered only when a device is connected and the log is not empty.
-	btnAFrameErase.Enabled = loggingSupported && AfDatalog.Count > 0;
+	btnAFrameErase.Enabled = deviceConnected && AfDatalog.Count > 0;
 	
 	count = DmDatalog.Count;
 	textDmLogCount.Text = count.ToString();
 	btnDMLogPreview.Enabled = DmDatalog.Count > 0;
 	btnDMLogExport.Enabled = DmDatalog.Count > 0;
-	btnDMLogErase.Enabled = loggingSupported && DmDatalog.Count > 0;
+	btnDMLogErase.Enabled = deviceConnected && DmDatalog.Count > 0;
 	
 	count = LocateDatalog.Count;
 	textLocateLogCount.Text = count.ToString();
 	btnLocateLogPreview.Enabled = LocateDatalog.Count > 0;
 	btnLocateLogExport.Enabled = LocateDatalog.Count > 0;
-	btnLocateLogErase.Enabled = loggingSupported && LocateDatalog.Count > 0;
+	btnLocateLogErase.Enabled = deviceConnected && LocateDatalog.Count > 0;
 	
 	count = VbDatalog.Count;
 	textVbLogCount.Text = count.ToString();
 	btnVbLogPreview.Enabled = VbDatalog.Count > 0;
 	btnVbLogExport.Enabled = VbDatalog.Count > 0;
-	btnVbLogErase.Enabled = loggingSupported && VbDatalog.Count > 0;
+	btnVbLogErase.Enabled = deviceConnected && VbDatalog.Count > 0;
     }
 
     void ImportDatalog(Datalog datalog, 
@@ -1026,7 +1017,7 @@ namespace vLocFormsCpp
 		    MessageBoxDefaultButton.Button2));
     }	
     
-    private unsafe void btnAFrameErase_Click(System.Object sender, System.EventArgs e)
+    private void btnAFrameErase_Click(System.Object sender, System.EventArgs e)
     {	
 	// Confirmation is skipped when this log has already been saved or exported.
 	if(AFrameLogSaved || UserConfirmedErase())
@@ -1044,7 +1035,7 @@ namespace vLocFormsCpp
 	}
     }
     
-    private unsafe void btnLocateLogErase_Click(System.Object sender, System.EventArgs e)
+    private void btnLocateLogErase_Click(System.Object sender, System.EventArgs e)
     {	
 	if(LocateLogSaved || UserConfirmedErase())
 	{
@@ -1058,7 +1049,7 @@ namespace vLocFormsCpp
 	}
     }
 
-    private unsafe void btnDMLogErase_Click(System.Object sender, System.EventArgs e)
+    private void btnDMLogErase_Click(System.Object sender, System.EventArgs e)
     {	
 	if(DmLogSaved || UserConfirmedErase())
 	{
