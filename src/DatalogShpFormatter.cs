@@ -16,7 +16,7 @@ namespace vLocFormsCpp
 
         unsafe protected override void Open(string filename)
         {
-            IntPtr p = new IntPtr();
+            IntPtr p;
             // A dot at index 0 is not taken as an extension, so ".shp" keeps its whole name as the
             // base.
             int extIdx = filename.LastIndexOf('.');
