@@ -106,7 +106,7 @@ namespace vLocFormsCpp
                                 retVal = CheckFlashCrc();
                                 if (retVal == true)
                                 {
-                                    retVal = ProgamPointer();
+                                    retVal = ProgramPointer();
                                 }
                             }
                         }
@@ -133,15 +133,14 @@ namespace vLocFormsCpp
             Module1.Sleep(300);
             // The caller reads the result from RunWorkerCompleted, and true means every step
             // passed.
-            e.Result = (bool)retVal;
+            e.Result = retVal;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         protected unsafe bool DownloadSetup()
         {
             // Each device reply is the command code with 0x1000 added, so 0x1101 expects 0x2101.
-            return (Module1.HidUniversalCommand(UsbHandle, 0x1101, 200) == 0x2101)
-                ? true : false;
+            return Module1.HidUniversalCommand(UsbHandle, 0x1101, 200) == 0x2101;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -151,12 +150,12 @@ namespace vLocFormsCpp
             // fails.
             bool retVal = DownloadData();
             if (!retVal)
-                retVal = DownloadImage1();
+                retVal = DownloadCodePackets();
             return retVal;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        protected unsafe bool DownloadImage1()
+        protected unsafe bool DownloadCodePackets()
         {
             byte* tx;
             byte* rx;
@@ -236,8 +235,7 @@ namespace vLocFormsCpp
             *(tx + 3) = (byte)DownloadTarget;
             *(tx + 4) = 0;
             // Flash programming is given 20 s, far longer than the other commands.
-            return (Module1.HidUniversalCommand(UsbHandle, 0x1105, 20000) == 0x2105)
-                ? true : false;
+            return Module1.HidUniversalCommand(UsbHandle, 0x1105, 20000) == 0x2105;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -245,15 +243,13 @@ namespace vLocFormsCpp
         {
             ReportProgress(0, "Checking Flash CRC");
 
-            return (Module1.HidUniversalCommand(UsbHandle, 0x1107, 2500) == 0x2107)
-                ? true : false;
+            return Module1.HidUniversalCommand(UsbHandle, 0x1107, 2500) == 0x2107;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        protected unsafe bool ProgamPointer()
+        protected unsafe bool ProgramPointer()
         {
-            return (Module1.HidUniversalCommand(UsbHandle, 0x1108, 2000) == 0x2108)
-                ? true : false;
+            return Module1.HidUniversalCommand(UsbHandle, 0x1108, 2000) == 0x2108;
         }
 
         #region Properties
