@@ -136,9 +136,9 @@ namespace vLocFormsCpp
                 if (!AppScope.Instance().UsbLocator.IsConfigurable)
                 {
                     this.ClearProgressBars();
-                    string str = AppScope.Instance().GetStringText(AppScope.Instance().langId, Msg.CurrentVersion) + this.currentVersion.ToString();
-                    this.currentVersionText = str;
-                    this.SwVersionLabel.Text = str;
+                    string versionText = AppScope.Instance().GetStringText(AppScope.Instance().langId, Msg.CurrentVersion) + this.currentVersion.ToString();
+                    this.currentVersionText = versionText;
+                    this.SwVersionLabel.Text = versionText;
                     this.okTick.Visible = false;
                     this.StatusLabel.Text = AppScope.Instance().GetStringText(AppScope.Instance().langId, Msg.NoSWUpdate);
                 }
@@ -171,8 +171,7 @@ namespace vLocFormsCpp
             this.documentName = "MyLocator2-Setup";
             this.documentExt = "zip";
 
-            InfoForm str = InfoForm.InfoFormInstance();
-            this.currentVersion = str.AppVersion;
+            this.currentVersion = InfoForm.InfoFormInstance().AppVersion;
             this.WebUpdateStartChecking();
         }
 
@@ -188,10 +187,10 @@ namespace vLocFormsCpp
             this.StatusLabel.Text = AppScope.Instance().GetStringText(AppScope.Instance().langId, Msg.Checking);
             this.StatusLabel.Visible = true;
 
-            string str = AppScope.Instance().GetStringText(AppScope.Instance().langId, Msg.CurrentVersion) + this.currentVersion.ToString();
-            this.currentVersionText = str;
+            string versionText = AppScope.Instance().GetStringText(AppScope.Instance().langId, Msg.CurrentVersion) + this.currentVersion.ToString();
+            this.currentVersionText = versionText;
 
-            this.SwVersionLabel.Text = str;
+            this.SwVersionLabel.Text = versionText;
             this.SwVersionLabel.Visible = true;
 
             this.btnFileOpen.Enabled = false;
@@ -603,7 +602,7 @@ namespace vLocFormsCpp
         private void UpdateProgressBar2(int progress1)
         {
             int type = Convert.ToInt32(this.updateType);
-            int[,] weights = new int[,] { { 20, 80, 0, 0 }, { 5, 20, 0x2d, 30 }, { 0, 0, 60, 40 } };
+            int[,] weights = new int[,] { { 20, 80, 0, 0 }, { 5, 20, 45, 30 }, { 0, 0, 60, 40 } };
             int total = 0;
             int stage = (this.updateState == UpdateState.Checking) ? 0 : ((this.updateState == UpdateState.Saving) ? 1 : (this.flashTimer.Enabled ? 3 : 2));
             for (int i = 0; i < stage; i++)
@@ -646,9 +645,9 @@ namespace vLocFormsCpp
                 FileInfo fileInfo = new FileInfo(this.openFileDialog.FileName);
 
                 this.updateType = UpdateType.LocalLdr;
-                string str = AppScope.Instance().GetStringText(AppScope.Instance().langId, Msg.FileVersion) + fileInfo.Name;
-                this.newVersionText = str;
-                this.SwVersionLabel.Text = str;
+                string versionText = AppScope.Instance().GetStringText(AppScope.Instance().langId, Msg.FileVersion) + fileInfo.Name;
+                this.newVersionText = versionText;
+                this.SwVersionLabel.Text = versionText;
                 this.SwVersionLabel.Visible = true;
                 this.titleLabel.Text = AppScope.Instance().GetStringText(AppScope.Instance().langId, Msg.USBLocator);
                 this.ReadLdrFile(this.openFileDialog.FileName);
