@@ -22,7 +22,7 @@ namespace vLocFormsCpp
 		/// </summary>
 		private System.ComponentModel.Container components = null;
 
-		StreamWriter                    pWrite;
+		StreamWriter                    captureWriter;
         int                             dataCount;
         private Label labelCount;
         private Label labelBottom;
@@ -49,7 +49,7 @@ namespace vLocFormsCpp
 				components.Dispose();
 			// A recording still running keeps its rows.
 			if( captureIsRunning )
-				pWrite.Close();
+				captureWriter.Close();
 		}
 
 		protected override void Dispose(bool disposing)
@@ -73,9 +73,9 @@ namespace vLocFormsCpp
 
 		protected unsafe void UpdateStartButton()
 		{
-			// Start is enabled only while a device handle other than (IntPtr)(-1) is held and no
+			// Start is enabled only while a device handle other than -1 is held and no
 			// capture is Busy.
-			btnStart.Enabled = ( UsbHandle != (IntPtr)(-1) ) && (!Busy);
+			btnStart.Enabled = ( UsbHandle != -1 ) && (!Busy);
 		}
 
 
@@ -90,9 +90,9 @@ namespace vLocFormsCpp
 		{
 			UpdateStartButton();
 			DownloadController.UsbHandle = UsbHandle;
-			// (IntPtr)(-1) is the no-device value that UpdateStartButton tests, so the controller
+			// -1 is the no-device value that UpdateStartButton tests, so the controller
 			// is left without a live handle after unplug.
-			DownloadController.UsbHandle = (IntPtr)(-1);
+			DownloadController.UsbHandle = -1;
 		}
 
 		#region Windows Form Designer generated code
@@ -209,7 +209,7 @@ namespace vLocFormsCpp
                 {
                     // One row per report: count, bottom, top, for example "0,1.5,2.25", with a decimal
                     // point in every language so that the commas stay the only separators.
-                    pWrite.WriteLine(dataCount.ToString() + "," + data[0].ToString(CultureInfo.InvariantCulture) + "," + data[1].ToString(CultureInfo.InvariantCulture));
+                    captureWriter.WriteLine(dataCount.ToString() + "," + data[0].ToString(CultureInfo.InvariantCulture) + "," + data[1].ToString(CultureInfo.InvariantCulture));
                     dataCount++;
 
                 }
@@ -229,7 +229,7 @@ namespace vLocFormsCpp
             // A cancelled dialog or an empty name leaves the recording state unchanged.
             if (saveFileDialog1.ShowDialog() != DialogResult.OK || saveFileDialog1.FileName.Length == 0)
                 return;
-            pWrite = new StreamWriter(saveFileDialog1.FileName);
+            captureWriter = new StreamWriter(saveFileDialog1.FileName);
 
             // Numbering restarts at 0 for each new file.
             dataCount = 0;
@@ -241,7 +241,7 @@ namespace vLocFormsCpp
 
         private void btnStopCapture_Click(object sender, EventArgs e)
         {
-            pWrite.Close();
+            captureWriter.Close();
             captureIsRunning = false;
 
             btnStartCapture.Enabled = true;
