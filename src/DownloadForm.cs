@@ -356,7 +356,7 @@ namespace vLocFormsCpp
             return new FileInfo(this.filePath).Length == Convert.ToInt64(this.documentRecord["file-size"]);
         }
 
-        private unsafe void webCompleteTimer_Tick(object sender, EventArgs e)
+        private void webCompleteTimer_Tick(object sender, EventArgs e)
         {
             this.webCompleteTimer.Enabled = false;
 
@@ -561,7 +561,7 @@ namespace vLocFormsCpp
             this.PerformLayout();
         }
 
-        private unsafe void UpdateDownloadButton()
+        private void UpdateDownloadButton()
         {
             bool enabled;
             if ((this.UsbHandle != -1) && (this.BlackfinImage.LdrOk && !this.Busy))

@@ -25,7 +25,7 @@ namespace vLocFormsCpp
         }
 
 
-        public unsafe Downloader()
+        public Downloader()
         {
             InitializeComponent();
 
@@ -137,7 +137,7 @@ namespace vLocFormsCpp
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        protected unsafe bool DownloadSetup()
+        protected bool DownloadSetup()
         {
             // Each device reply is the command code with 0x1000 added, so 0x1101 expects 0x2101.
             return Module1.HidUniversalCommand(UsbHandle, 0x1101, 200) == 0x2101;
@@ -239,7 +239,7 @@ namespace vLocFormsCpp
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        protected unsafe bool CheckFlashCrc()
+        protected bool CheckFlashCrc()
         {
             ReportProgress(0, "Checking Flash CRC");
 
@@ -247,7 +247,7 @@ namespace vLocFormsCpp
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        protected unsafe bool ProgramPointer()
+        protected bool ProgramPointer()
         {
             return Module1.HidUniversalCommand(UsbHandle, 0x1108, 2000) == 0x2108;
         }

@@ -71,7 +71,7 @@ namespace vLocFormsCpp
 		}
 
 
-		protected unsafe void UpdateStartButton()
+		protected void UpdateStartButton()
 		{
 			// Start is enabled only while a device handle other than -1 is held and no
 			// capture is Busy.
