@@ -141,11 +141,11 @@ namespace vLocFormsCpp {
 				if ( IsSelectMenu( j ) ) {
 					r = menuToRow[j] + 1;
 					for (int k=1;k<n;++k) {
-						byte bitsOn =  ( dataGridView1.GetCheckBoxState(r, 2) ) ? (byte)(1) : (byte)(0);
+						bool selected = dataGridView1.GetCheckBoxState(r, 2);
 						++r;
 						// The select column of option k is stored at bit k + 7 of the preset word,
 						// so option 1 lands on bit 8.
-						if (bitsOn!=0) preset |= 1U << (k+7);
+						if (selected) preset |= 1U << (k+7);
 					}
 				}
 
@@ -182,7 +182,7 @@ namespace vLocFormsCpp {
 
 				// option type
 				k = DataOffset( j );
-				m = (uint)menuData[k];
+				m = menuData[k];
 				if ( n > 16 ) m |= (uint)( menuData[k + 1] << 16 );
 				uint preset = presetData[k];
 				if ( preset == 0xFFFF ) {
@@ -198,7 +198,7 @@ namespace vLocFormsCpp {
 
 				uint v = 1;
 				for ( i = 0; i < n; ++i, ++r, v <<= 1 ) {
-					dataGridView1.SetCheckBoxState( r, ( v & m ) == 0 ? ( (byte)( 0 ) ) != 0 : ( (byte)( 1 ) ) != 0 );
+					dataGridView1.SetCheckBoxState( r, ( v & m ) != 0 );
 				}
 
 				// list type
@@ -207,7 +207,7 @@ namespace vLocFormsCpp {
 					for (i=1;i<n;++i) {
 						// Inverse of PackData: bit i + 7 of the preset word drives the select
 						// checkbox of option i.
-						dataGridView1.SetCheckBoxState( r, 2, ( preset & ((1 << (i+7))) ) == 0 ? ( (byte)( 0 ) ) != 0 : ( (byte)( 1 ) ) != 0 );
+						dataGridView1.SetCheckBoxState( r, 2, ( preset & ((1 << (i+7))) ) != 0 );
 						++r;
 					}
 				}
@@ -238,7 +238,7 @@ namespace vLocFormsCpp {
 				for ( r = 1; r < valueOptions[AppScope.Instance( ).langIndex][j].Length; ++r ) {
 					// Only select menus get a checkbox in the Setting column; other option rows
 					// get a read-only grey cell.
-					AddItemRow( valueOptions[AppScope.Instance( ).langIndex][j][r], IsSelectMenu( j ) ? ( (byte)( 1 ) ) != 0 : ( (byte)( 0 ) ) != 0 );
+					AddItemRow( valueOptions[AppScope.Instance( ).langIndex][j][r], IsSelectMenu( j ) );
 					++n;
 				}
 			}
@@ -284,9 +284,9 @@ namespace vLocFormsCpp {
 				c.Items.Add( "" );
 				r = menuToRow[menuIndex] + 1;
 				for (  n = 1; n < valueOptions[AppScope.Instance( ).langIndex][menuIndex].Length; ++n ) {
-					byte bitsOn = ( dataGridView1.GetCheckBoxState( r ) ) ? (byte)( 1 ) : (byte)( 0 ) ;
+					bool onMenu = dataGridView1.GetCheckBoxState( r );
 					++r;
-					if ( bitsOn != 0) c.Items.Add( valueOptions[AppScope.Instance( ).langIndex][menuIndex][n] );
+					if ( onMenu ) c.Items.Add( valueOptions[AppScope.Instance( ).langIndex][menuIndex][n] );
 				}
 				// A value no longer among the items would fail grid validation, so it is reset to
 				// blank.
@@ -339,8 +339,7 @@ namespace vLocFormsCpp {
 				DataGridViewTextBoxCell selectCell = new DataGridViewTextBoxCell( );
 				dataGridViewRow.Cells.Add( selectCell );
 				selectCell.ReadOnly = true;
-				Color backcolor = Color.LightGray;
-				selectCell.Style.BackColor = backcolor;
+				selectCell.Style.BackColor = Color.LightGray;
 
 			}
 
