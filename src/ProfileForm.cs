@@ -320,9 +320,9 @@ namespace vLocFormsCpp {
 
 			DataGridViewRow dataGridViewRow = new DataGridViewRow( );
 
-			DataGridViewTextBoxCell menuName = new DataGridViewTextBoxCell( );
-			menuName.Value = attributeName;
-			dataGridViewRow.Cells.Add( menuName );
+			DataGridViewTextBoxCell nameCell = new DataGridViewTextBoxCell( );
+			nameCell.Value = attributeName;
+			dataGridViewRow.Cells.Add( nameCell );
 
 			DataGridViewCheckBoxCell checkCell = new DataGridViewCheckBoxCell( );
 			checkCell.Value = false;
@@ -464,7 +464,7 @@ namespace vLocFormsCpp {
 			}
 		}
 
-		private void LocatorChanged (object sender, EventArgs __unnamed001) {
+		private void LocatorChanged (object sender, EventArgs e) {
 			Locator locator = sender as Locator;
 			if ( locator != null && locator.IsConfigurable ) {
 				if ( checkBoxCodeEnable.Checked ) {
