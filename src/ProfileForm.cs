@@ -372,9 +372,9 @@ namespace vLocFormsCpp {
 			// when nothing is.
 			dataArray[0] = (byte)~isSet;
 			if ( isSet != 0 ) {
-				// DataOffset(9) is 9, giving byte offset 18; the writes land at 20, 80 and 81
+				// DataOffset(VisibleRoute) is 9, giving byte offset 18; the writes land at 20, 80 and 81
 				// inside the menu and preset areas.
-				j = DataOffset( 9 ) * 2;
+				j = DataOffset( (int)ProfileItem.VisibleRoute ) * 2;
 				dataArray[j + 2] = 0xF8;
 				dataArray[j + 0x3E] = 1;
 				dataArray[j + 0x3F] = 0;
@@ -402,9 +402,9 @@ namespace vLocFormsCpp {
 		[return: MarshalAsAttribute( UnmanagedType.U1 )]
 		private bool IsAlwaysExpandable(int menuIndex) {
 			switch ( menuIndex ) {
-				case 7:
-				case 11:
-				case 10:
+				case (int)ProfileItem.MemberSelection:
+				case (int)ProfileItem.PlayButtons:
+				case (int)ProfileItem.FrameId:
 					return true;
 			}
 			return false;
@@ -413,7 +413,7 @@ namespace vLocFormsCpp {
 		[return: MarshalAsAttribute( UnmanagedType.U1 )]
 		private bool IsSelectMenu(int menuIndex) {
 			switch ( menuIndex ) {
-				case 7:
+				case (int)ProfileItem.MemberSelection:
 					return true;
 			}
 			return false;
@@ -428,7 +428,7 @@ namespace vLocFormsCpp {
 		private int DataOffset(int menuIndex) {
 			// Menu 16 shares data slot 3; menus above 11 shift up one slot, so menu 12 uses slot
 			// 13.
-			if ( menuIndex == 16 ) return 3;
+			if ( menuIndex == (int)ProfileItem.DmCurrentLive ) return 3;
 			if ( menuIndex > 11 ) return menuIndex + 1;
 			return menuIndex;
 		}
