@@ -208,8 +208,7 @@ namespace vLocFormsCpp
 		// -------------------------------------------------------
 		private void btnBackColor_Click( object sender, EventArgs e )
 			{
-			Color initColor= richTextBox1.BackColor;
- 			colorDialog1.Color= initColor;
+			colorDialog1.Color= richTextBox1.BackColor;
 
 			if ( colorDialog1.ShowDialog() == DialogResult.OK )
 				{
@@ -248,8 +247,7 @@ namespace vLocFormsCpp
 
 		private void btnInsertText_Click( object sender, EventArgs e )
 			{
-			bool textVisible = !richTextBox1.Visible;
-			ActivateTextEntry(textVisible);
+			ActivateTextEntry(!richTextBox1.Visible);
 			}
 
 		private void richTextBox1_Leave( object sender, EventArgs e )
@@ -262,11 +260,9 @@ namespace vLocFormsCpp
 
 		private void StartupForm_MouseClick( object sender, MouseEventArgs e )
 			{
-			Point location= e.Location;
 			// Clicks inside the 320x240 area open text entry; clicks outside close it and
 			// re-render.
-			bool activate= imageRect.Contains( location );
-			ActivateTextEntry( activate );
+			ActivateTextEntry( imageRect.Contains( e.Location ) );
 			}
 
 		// -------------------------------------------------------
@@ -287,7 +283,7 @@ namespace vLocFormsCpp
 			{
 			Graphics g= CreateGraphics();
             // Scale so pixel size matches 96 DPI: at 120 DPI, 13.8pt becomes 11.04pt.
-            double dblSize= (double)richTextBox1.Font.Size * (float)dpiX;
+            double dblSize= (double)richTextBox1.Font.Size * dpiX;
 			float fltSize= (float)(dblSize / g.DpiX);
 			richTextBox1.Font= new Font(richTextBox1.Font.FontFamily, fltSize );
 			richTextBox1.SelectionFont= richTextBox1.Font;
