@@ -516,12 +516,9 @@ namespace vLocFormsCpp {
         }
 
         public bool FileDirty {
-            // The flag is marshalled as a single byte.
-            [return: MarshalAs(UnmanagedType.U1)]
             get {
                 return fileDirty;
             }
-            [param: MarshalAs(UnmanagedType.U1)]
             set {
                 // Handlers run only when the value actually changes, on the setter's thread, and
                 // receive null event args, so they must not read e.
@@ -551,11 +548,9 @@ namespace vLocFormsCpp {
         private bool advancedFeatures;
 
         public bool AdvancedFeatures {
-            [return: MarshalAs(UnmanagedType.U1)]
             get {
                 return advancedFeatures;
             }
-            [param: MarshalAs(UnmanagedType.U1)]
             set {
                 // As with FileDirty, this fires only on a real change, and the event args are
                 // null.
@@ -571,7 +566,7 @@ namespace vLocFormsCpp {
         /// Only an explicit Dispose frees the library; with disposing false nothing is released.
         /// resHandle keeps its value afterwards.
         /// </summary>
-        protected unsafe virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool disposing) {
+        protected unsafe virtual void Dispose(bool disposing) {
             void* hLibModule;
 
             if(disposing) {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.InteropServices;
 
 namespace vLocFormsCpp
 {
@@ -122,7 +121,6 @@ namespace vLocFormsCpp
         }
         public bool Negative
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get {
                 return dValue < 0.0;
             }
@@ -258,7 +256,6 @@ namespace vLocFormsCpp
 
         public bool IsUnprogrammed
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get
             {
                 return logData.LogType == DatalogType.UNPROGRAMMED;
@@ -266,7 +263,6 @@ namespace vLocFormsCpp
         }
         public bool IsDeleted
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get
             {
                 return logData.LogType == DatalogType.BLANK;
@@ -274,7 +270,6 @@ namespace vLocFormsCpp
         }
         public bool GpsValid
         {
-            [return: MarshalAs(UnmanagedType.U1)]
             get
             {
                 // Position 0,0 is treated as no fix, and a valid date is also required.

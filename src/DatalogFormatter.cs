@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 
@@ -244,7 +243,6 @@ namespace vLocFormsCpp
         /// Returns true only if every step completed. Any exception shows a message box and gives
         /// false, which means a Windows Forms message loop must be available.
         /// </summary>
-        [return: MarshalAs(UnmanagedType.U1)]
         public virtual bool WriteDatalog(string filename, List<DatalogRecord> datalog)
         {
             bool result = false;

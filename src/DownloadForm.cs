@@ -7,7 +7,6 @@ namespace vLocFormsCpp
     using System.Drawing;
     using System.IO;
     using System.Net;
-    using System.Runtime.InteropServices;
     using System.Text;
     using System.Windows.Forms;
     using System.Xml;
@@ -346,7 +345,6 @@ namespace vLocFormsCpp
             }
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         private bool ValidateDownloadFile()
         {
             if (!File.Exists(this.filePath))
@@ -787,7 +785,7 @@ namespace vLocFormsCpp
             this.PerformLayout();
         }
 
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected override void Dispose(bool disposing)
         {
             if (disposing)
             {

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using System.Runtime.InteropServices;
 
 namespace vLocFormsCpp
 {
@@ -136,14 +135,12 @@ namespace vLocFormsCpp
             e.Result = retVal;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         protected bool DownloadSetup()
         {
             // Each device reply is the command code with 0x1000 added, so 0x1101 expects 0x2101.
             return Module1.HidUniversalCommand(UsbHandle, 0x1101, 200) == 0x2101;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         protected bool DownloadImage()
         {
             // The data download path is tried first. The packet loader below is only used if it
@@ -154,7 +151,6 @@ namespace vLocFormsCpp
             return retVal;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         protected unsafe bool DownloadCodePackets()
         {
             byte* tx;
@@ -224,7 +220,6 @@ namespace vLocFormsCpp
             return retVal;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         protected unsafe bool ProgramFlash()
         {
             byte* tx = Module1.HidOutBuffer();
@@ -238,7 +233,6 @@ namespace vLocFormsCpp
             return Module1.HidUniversalCommand(UsbHandle, 0x1105, 20000) == 0x2105;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         protected bool CheckFlashCrc()
         {
             ReportProgress(0, "Checking Flash CRC");
@@ -246,7 +240,6 @@ namespace vLocFormsCpp
             return Module1.HidUniversalCommand(UsbHandle, 0x1107, 2500) == 0x2107;
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         protected bool ProgramPointer()
         {
             return Module1.HidUniversalCommand(UsbHandle, 0x1108, 2000) == 0x2108;
@@ -269,7 +262,7 @@ namespace vLocFormsCpp
         /// <summary>
         /// Clean up any resources being used.
         /// </summary>
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected override void Dispose(bool disposing)
         {
             if (disposing)
             {

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices;
 
 
 namespace vLocFormsCpp
@@ -125,7 +124,6 @@ namespace vLocFormsCpp
 
         public bool IsConfigurable
         {
-            [return: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
             get
             {
                 LocatorType val = value;
@@ -137,7 +135,6 @@ namespace vLocFormsCpp
 
         public bool SupportsWebUpdate
         {
-            [return: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
             get
             {
                 LocatorType val = value;
@@ -147,7 +144,6 @@ namespace vLocFormsCpp
 
         public bool SupportsDatalog
         {
-            [return: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
             get
             {
                 LocatorType val = value;

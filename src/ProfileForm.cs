@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.IO;
 using BaseLib;
@@ -316,7 +315,7 @@ namespace vLocFormsCpp {
 		}
 
 		// adds one attrib entry
-		private void AddItemRow (string attributeName, [MarshalAs(UnmanagedType.U1)] bool selectable) {
+		private void AddItemRow (string attributeName, bool selectable) {
 
 			DataGridViewRow dataGridViewRow = new DataGridViewRow( );
 
@@ -399,7 +398,6 @@ namespace vLocFormsCpp {
 			}
 		}
 
-		[return: MarshalAsAttribute( UnmanagedType.U1 )]
 		private bool IsAlwaysExpandable(int menuIndex) {
 			switch ( menuIndex ) {
 				case (int)ProfileItem.MemberSelection:
@@ -410,7 +408,6 @@ namespace vLocFormsCpp {
 			return false;
 		}
 
-		[return: MarshalAsAttribute( UnmanagedType.U1 )]
 		private bool IsSelectMenu(int menuIndex) {
 			switch ( menuIndex ) {
 				case (int)ProfileItem.MemberSelection:
@@ -419,7 +416,6 @@ namespace vLocFormsCpp {
 			return false;
 		}
 
-		[return: MarshalAsAttribute( UnmanagedType.U1 )]
 		private bool IsSubMenuRow(int rowIndex) {
 			// True for every row below a menu's header row, which is always its first row.
 			return rowIndex > menuToRow[rowToMenu[rowIndex]];
@@ -554,7 +550,7 @@ namespace vLocFormsCpp {
 		/// Shows or hides a menu's option rows, marking its header row. A menu opens only while it
 		/// is on the menu, unless it is always expandable.
 		/// </summary>
-		private void ExpandMenu (int menuIndex, [MarshalAs(UnmanagedType.U1)] bool expand) {
+		private void ExpandMenu (int menuIndex, bool expand) {
 			int r = menuToRow[menuIndex];
 			int n = valueOptions[AppScope.Instance( ).langIndex][menuIndex].Length;
 			expand = expand && n > 1 && ( IsAlwaysExpandable( menuIndex ) || dataGridView1.GetCheckBoxState( r ) );

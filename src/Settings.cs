@@ -1,5 +1,4 @@
 using System.Configuration;
-using System.Runtime.InteropServices;
 
 namespace vLocFormsCpp
 {
@@ -31,14 +30,12 @@ namespace vLocFormsCpp
         [UserScopedSetting]
         public bool Form1AdvancedChecked
         {
-            [return: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
             get
             {
                 // The indexer key must match the property name exactly, or the settings lookup
                 // fails.
                 return (bool)this["Form1AdvancedChecked"];
             }
-            [param: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
             set
             {
                 this["Form1AdvancedChecked"] = value;
@@ -52,12 +49,10 @@ namespace vLocFormsCpp
         [UserScopedSetting]
         public bool UploadUtcSelect
         {
-            [return: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
             get
             {
                 return (bool)this["UploadUtcSelect"];
             }
-            [param: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
             set
             {
                 this["UploadUtcSelect"] = value;
@@ -88,12 +83,10 @@ namespace vLocFormsCpp
         [UserScopedSetting]
         public bool UploadMetresSelect
         {
-            [return: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
             get
             {
                 return (bool)this["UploadMetresSelect"];
             }
-            [param: MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
             set
             {
                 this["UploadMetresSelect"] = value;

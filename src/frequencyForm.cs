@@ -5,7 +5,6 @@ using System.Data;
 using System.Data.OleDb;
 using System.Xml;
 using System.IO;
-using System.Runtime.InteropServices;
 
 using BaseLib;
 
@@ -199,7 +198,6 @@ namespace vLocFormsCpp
     frequencyTable.Rows.Add(rowFields);
   }
 
-  [return: MarshalAs(UnmanagedType.U1)]
   protected Boolean GetCheckBoxData(DataRow row, String dataPropertyName) {
     Object data = row[dataPropertyName];
     Boolean value = false;
@@ -1120,7 +1118,7 @@ namespace vLocFormsCpp
     this.PerformLayout();
   }
 
-    protected override void Dispose([MarshalAs(UnmanagedType.U1)] Boolean disposing)
+    protected override void Dispose(Boolean disposing)
     {
         try
         {
