@@ -2,96 +2,176 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Collections.Generic;
 using BaseLib;
 
 namespace vLocFormsCpp
 {
 	public partial class ProfileForm2 : CfgTabBase
 		{
-		private DataGridViewCellStyle cellStyleNormal;
-		private DataGridViewCellStyle cellStyleDisabled;
-		private DataGridViewCellStyle cellStyleSelected;
-		/// <summary>
-		/// Set only through frequencyTable, which also rebinds the grid to a view showing only rows
-		/// whose Enabled is 'True'.
-		/// </summary>
-		private DataTable _frequencyTable;
-		private DataView dataView1;
-		private DataGridView dataGridView1;
-		private DataGridViewTextBoxColumn Display;
-		private DataGridViewCheckBoxColumn Enabled;
-		private DataGridViewCheckBoxColumn Selected;
-		private System.ComponentModel.IContainer components = null;
-
-		private void InitializeComponent()
+		public ProfileForm2()
 			{
-			DataGridViewCellStyle headerCellStyle= new DataGridViewCellStyle();
-			this.dataGridView1 = new DataGridView();
-			this.Display = new DataGridViewTextBoxColumn();
-			this.Enabled = new DataGridViewCheckBoxColumn();
-			this.Selected = new DataGridViewCheckBoxColumn();
-			((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).BeginInit();
-			this.SuspendLayout();
-			// 
-			// dataGridView1
-			// 
-			this.dataGridView1.AllowUserToAddRows = false;
-			this.dataGridView1.AllowUserToDeleteRows = false;
-			headerCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
-			headerCellStyle.BackColor = SystemColors.Control;
-			headerCellStyle.Font = new Font( "Microsoft Sans Serif", 7.8F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)) );
-			headerCellStyle.ForeColor = SystemColors.WindowText;
-			headerCellStyle.SelectionBackColor = SystemColors.Highlight;
-			headerCellStyle.SelectionForeColor = SystemColors.HighlightText;
-			headerCellStyle.WrapMode = DataGridViewTriState.True;
-			this.dataGridView1.ColumnHeadersDefaultCellStyle = headerCellStyle;
-			this.dataGridView1.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-			this.dataGridView1.Columns.AddRange( new DataGridViewColumn[] {
-				this.Display,
-				this.Enabled,
-				this.Selected} );
-			this.dataGridView1.Dock = DockStyle.Fill;
-			this.dataGridView1.Location = new Point( 0, 0 );
-			this.dataGridView1.Name = "dataGridView1";
-			this.dataGridView1.RowTemplate.Height = 24;
-			this.dataGridView1.Size = new Size( 417, 335 );
-			this.dataGridView1.TabIndex = 0;
-			this.dataGridView1.CellValueChanged += new DataGridViewCellEventHandler( this.dataGridView1_CellValueChanged );
-			this.dataGridView1.RowsAdded += new DataGridViewRowsAddedEventHandler( this.dataGridView1_RowsAdded );
-			this.dataGridView1.CurrentCellDirtyStateChanged += new EventHandler( this.dataGridView1_CurrentCellDirtyStateChanged );
-			// 
-			// Display
-			// 
-			this.Display.DataPropertyName = "UserDisplay";
-			this.Display.HeaderText = "Frequency";
-			this.Display.Name = "Display";
-			this.Display.ReadOnly = true;
-			this.Display.SortMode = DataGridViewColumnSortMode.NotSortable;
-			this.Display.Width = 120;
-			// 
-			// Enabled
-			// 
-			this.Enabled.DataPropertyName = "UserEnabled";
-			this.Enabled.HeaderText = "On Menu";
-			this.Enabled.Name = "Enabled";
-			// 
-			// Selected
-			// 
-			this.Selected.DataPropertyName = "UserSelected";
-			this.Selected.HeaderText = "On f-Key";
-			this.Selected.Name = "Selected";
-			// 
-			// ProfileForm2
-			// 
-			this.AutoScaleMode = AutoScaleMode.None;
-			this.ClientSize = new Size( 417, 335 );
-			this.Controls.Add( this.dataGridView1 );
-			this.Name = "ProfileForm2";
-			this.Text = "ProfileForm2";
-			this.VisibleChanged += new EventHandler( this.ProfileForm2_VisibleChanged );
-			((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();
-			this.ResumeLayout( false );
+			InitializeComponent();
+			SetMuiUI();
+			GridDirtyState.Follow( dataGridView1 );
+
+			// Prepare frequency display
+			cellStyleNormal= this.dataGridView1.RowsDefaultCellStyle;
+			cellStyleDisabled = new DataGridViewCellStyle( cellStyleNormal );
+			cellStyleDisabled.BackColor = System.Drawing.Color.LightGray;
+			cellStyleDisabled.ForeColor = System.Drawing.Color.DarkGray;
+			cellStyleSelected = new DataGridViewCellStyle( cellStyleNormal );
+			cellStyleSelected.BackColor = System.Drawing.Color.LightGreen;
+
+			dataArray = new byte[0x10000];
+			ClearData();
 			}
+		protected override void Dispose(bool disposing)
+			{
+			try
+				{
+				if ( disposing && (components != null) )
+				    components.Dispose();
+				}
+			finally
+				{
+				base.Dispose( disposing );
+				}
+			}
+
+		#region Form UI
+
+		// -------------------------------------------------------
+		public DataTable frequencyTable
+			{
+			set
+				{
+				_frequencyTable= value;
+				DataView view= new DataView( value );
+				dataView1= view;
+				view.RowFilter= "Enabled = 'True'";
+				// Mono generates the other columns at any later binding unless told not to.
+				this.dataGridView1.AutoGenerateColumns = false;
+				this.dataGridView1.DataSource = this.dataView1;
+
+				// Hide columns we never want to see
+				int columnIndex= 3;
+				while ( columnIndex < this.dataGridView1.ColumnCount )
+					{
+					this.dataGridView1.Columns[columnIndex].Visible= false;
+					++columnIndex;
+                    }
+				}
+			get { return _frequencyTable; }
+			}
+
+		// -------------------------------------------------------
+		// Value of CheckBox ItemValue
+		private bool GetCheckBoxData(DataRowView row, string dataPropertyName)
+			{
+			byte value;
+			object itemValue= row[dataPropertyName];
+			if ( !Convert.IsDBNull( itemValue ) &&
+				 ( Convert.ToBoolean(itemValue) ) )
+				value= 1;
+			else
+				value= 0;
+			return value != 0;
+			}
+
+		// -------------------------------------------------------
+		// Called when any edit attribute of a row changed
+		//  or whenever a new row is inserted into a grid
+		private void UpdateRowStyle(int rowIndex)
+			{
+			if ( (rowIndex >= 0) && (rowIndex < dataView1.Count) )
+				{
+				DataGridViewCellStyle style;
+				DataRowView itemView= dataView1[rowIndex];
+				if ( !GetCheckBoxData( itemView, "UserEnabled" ) )
+					style= cellStyleDisabled;
+				else if ( GetCheckBoxData( itemView, "UserSelected" ) )
+					style= cellStyleSelected;
+				else
+					style= cellStyleNormal;
+				dataGridView1.Rows[rowIndex].DefaultCellStyle= style;
+				}
+			}
+
+		// -------------------------------------------------------
+		// Whenever the cell changed
+		//  Execute code to dynamically update row style
+		private void dataGridView1_CellValueChanged(
+			object sender, DataGridViewCellEventArgs e )
+			{
+			if ( (e.RowIndex >= 0) && (e.RowIndex < dataView1.Count) )
+				{
+				int enabledColumnIndex= frequencyTable.Columns.IndexOf( "UserEnabled" );
+				int selectedColumnIndex= frequencyTable.Columns.IndexOf( "UserSelected" );
+				DataRowView row= dataView1[e.RowIndex];
+				if ( e.ColumnIndex == enabledColumnIndex )
+					row[selectedColumnIndex]= row[enabledColumnIndex];
+				else if ( e.ColumnIndex == selectedColumnIndex )
+					row["Selected"]= row[selectedColumnIndex];
+				UpdateRowStyle( e.RowIndex );
+				}
+			}
+
+		// -------------------------------------------------------
+		// To make checkbox updates smoother
+		private void dataGridView1_CurrentCellDirtyStateChanged(
+			object sender, EventArgs e )
+			{
+			if ( dataGridView1.IsCurrentCellDirty )
+				{
+				Point location= dataGridView1.CurrentCellAddress;
+				if ( ( location.X == frequencyTable.Columns.IndexOf( "UserSelected" ) ) &&
+					 !GetCheckBoxData( dataView1[location.Y], "UserEnabled" ) )
+					dataGridView1.CancelEdit();
+				else
+					{
+					dataGridView1.CommitEdit( DataGridViewDataErrorContexts.Commit );
+					AppScope.Instance().FileDirty= true;
+	                }
+	
+			    }
+			}
+
+		// -------------------------------------------------------
+		// New row added, update the UI 
+		private void dataGridView1_RowsAdded(
+			object sender, DataGridViewRowsAddedEventArgs e )
+			{
+			for ( int rowIndex= e.RowIndex; rowIndex < e.RowIndex + e.RowCount; ++rowIndex )
+				UpdateRowStyle( rowIndex );
+            }
+
+		// -------------------------------------------------------
+		private void ProfileForm2_VisibleChanged(object sender, EventArgs e)
+			{
+			int rowIndex= 0;
+			int rowCount= dataGridView1.RowCount;
+			while ( rowIndex < rowCount )
+				{
+				UpdateRowStyle(rowIndex);
+				++rowIndex;
+			    }
+            }
+
+		#endregion
+
+		#region Multilingual
+		// -------------------------------------------------------
+		public void SetMuiUI()
+			{
+			SuspendLayout();
+			int langId= AppScope.Instance().langId;
+			Display.HeaderText= AppScope.Instance().GetStringText( langId, 1200 );
+			Enabled.HeaderText= AppScope.Instance().GetStringText( langId, 1089 );
+			Selected.HeaderText= AppScope.Instance().GetStringText( langId, 1091 );
+			Text= AppScope.Instance().GetStringText( langId, 1139 );
+			ResumeLayout( false );
+			PerformLayout();
+			}
+		#endregion
 		}
 	}
