@@ -79,8 +79,8 @@ namespace vLocFormsCpp
 					    }
 					graphics.DrawImage( image, left, top );
 					}
-				// validBmpData is only ever set to true here; only ClearPage resets it, and until
-				// then Paint draws an empty framed placeholder.
+				// Until validBmpData is set, Paint draws an empty framed placeholder; ClearPage and
+				// UnpackData reset it.
 				validBmpData= true;
 				}
 			graphics.Dispose();
